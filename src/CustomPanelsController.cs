@@ -39,7 +39,7 @@ public class CustomPanelsController : MonoBehaviourSingleton<CustomPanelsControl
         EventManager.CustomConfirmationEvent += Evt_ShowCustomConfirmationPanel;
     }
 
-    public void Evt_ShowCustomMessagePanel(string info, Action ConfirmAction)
+    public void Evt_ShowCustomMessagePanel(string info, Action ConfirmAction = null)
     {
         _CustomMessagePanelText.text = info;
 
@@ -64,7 +64,7 @@ public class CustomPanelsController : MonoBehaviourSingleton<CustomPanelsControl
         FunctionsExtension.ShowPanel(_CustomMessagePanel);
     }
 
-    public void Evt_ShowCustomConfirmationPanel(string info, Action ConfirmAction, Action DenyAction)
+    public void Evt_ShowCustomConfirmationPanel(string info, Action ConfirmAction, Action DenyAction = null)
     {
         // Null text is shown as empty so the previous message never stays on screen.
         if (info != null)
