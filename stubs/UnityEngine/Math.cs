@@ -157,6 +157,7 @@ namespace UnityEngine
 		{
 			double d = radians * Mathf.Rad2Deg % 360;
 			if (d < 0) d += 360;
+			d += 0.0;
 			return d >= 359.9999 ? 0f : (float)d;
 		}
 

@@ -97,11 +97,12 @@ namespace UnityEngine
 		private string _tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name)
+		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
-			Components.Add(new Transform { gameObject = this });
+			Components.Add(components.Contains(typeof(RectTransform)) ? new RectTransform { gameObject = this } : new Transform { gameObject = this });
 			if (!EngineLoop.Copying) All.Add(this);
+			foreach (Type type in components.Where(t => t != typeof(RectTransform))) AddComponent(type);
 		}
 
 		public Transform transform => (Transform)Components[0];
@@ -220,6 +221,7 @@ namespace UnityEngine
 				{
 					object v = f.GetValue(c);
 					if (v is Object o && map.TryGetValue(o, out Object n)) f.SetValue(c, n);
+					else if (v is Events.ICopiedEvent copied) f.SetValue(c, copied.CopyPersistent());
 					else if (v is Array a && !(v is string) && f.FieldType.GetElementType() is Type et && !et.IsPrimitive)
 					{
 						var copy = (Array)a.Clone();
@@ -302,10 +304,11 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject
+		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+		public static ScriptableObject CreateInstance(Type type)
 		{
-			T o = (T)Activator.CreateInstance(typeof(T), true);
-			o.name = typeof(T).Name;
+			var o = (ScriptableObject)Activator.CreateInstance(type, true);
+			o.name = type.Name;
 			return o;
 		}
 	}

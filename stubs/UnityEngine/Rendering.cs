@@ -160,17 +160,17 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
-		private readonly List<(string name, float delay, string method)> _events = new List<(string, float, string)>();
+		private readonly List<(string name, float delay, string method, object arg)> _events = new List<(string, float, string, object)>();
 		private readonly List<(string name, StateMachineBehaviour behaviour)> _behaviours = new List<(string, StateMachineBehaviour)>();
-		private readonly List<(float left, string method)> _pending = new List<(float, string)>();
+		private readonly List<(float left, string method, object arg)> _pending = new List<(float, string, object)>();
 		public float speed = 1f;
 		public string currentState = "";
 		/// <summary>Length of the clip that GetCurrentAnimatorClipInfo reports.</summary>
 		public float clipLength = 1f;
 
-		public void AddEvent(string name, float delay, string method)
+		public void AddEvent(string name, float delay, string method, object arg = null)
 		{
-			_events.Add((name, delay, method));
+			_events.Add((name, delay, method, arg));
 			if (!EngineLoop.Animators.Contains(this)) EngineLoop.Animators.Add(this);
 		}
 		public void AddBehaviour(string name, StateMachineBehaviour behaviour) => _behaviours.Add((name, behaviour));
@@ -179,7 +179,7 @@ namespace UnityEngine
 		{
 			currentState = name;
 			if (_events.Count > 0) _pending.Clear();
-			foreach (var e in _events.Where(e => e.name == name)) _pending.Add((e.delay, e.method));
+			foreach (var e in _events.Where(e => e.name == name)) _pending.Add((e.delay, e.method, e.arg));
 			foreach (var b in _behaviours.Where(b => b.name == name)) b.behaviour.OnStateEnter(this, default, 0);
 		}
 
@@ -189,12 +189,12 @@ namespace UnityEngine
 			if (!enabled || !gameObject.activeInHierarchy || speed <= 0f) return;
 			for (int i = 0; i < _pending.Count; i++)
 			{
-				var (left, method) = _pending[i];
+				var (left, method, arg) = _pending[i];
 				left -= dt * speed;
-				_pending[i] = (left, method);
+				_pending[i] = (left, method, arg);
 				if (left > 0f) continue;
 				_pending.RemoveAt(i--);
-				gameObject.SendMessage(method);
+				gameObject.SendMessage(method, arg);
 			}
 		}
 

@@ -10,8 +10,14 @@ namespace UnityEngine.Events
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
 
+	/// <summary>An event that a copied object gets afresh, holding only the persistent listeners.</summary>
+	internal interface ICopiedEvent
+	{
+		object CopyPersistent();
+	}
+
 	/// <summary>Persistent listeners (set in the editor) survive RemoveAllListeners; added ones do not.</summary>
-	public class UnityEvent
+	public class UnityEvent : ICopiedEvent
 	{
 		private readonly List<UnityAction> _persistent = new List<UnityAction>();
 		private readonly List<UnityAction> _listeners = new List<UnityAction>();
@@ -19,19 +25,31 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction call) => _listeners.Add(call);
 		public void RemoveListener(UnityAction call) => _listeners.Remove(call);
 		public void RemoveAllListeners() => _listeners.Clear();
+		object ICopiedEvent.CopyPersistent()
+		{
+			var copy = (UnityEvent)Activator.CreateInstance(GetType());
+			copy._persistent.AddRange(_persistent);
+			return copy;
+		}
 		public void Invoke()
 		{
 			foreach (UnityAction a in _persistent.Concat(_listeners).ToList()) a();
 		}
 	}
 
-	public class UnityEvent<T0>
+	public class UnityEvent<T0> : ICopiedEvent
 	{
 		private readonly List<UnityAction<T0>> _persistent = new List<UnityAction<T0>>();
 		private readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
 		public void AddPersistentListener(UnityAction<T0> call) => _persistent.Add(call);
 		public void AddListener(UnityAction<T0> call) => _listeners.Add(call);
 		public void RemoveAllListeners() => _listeners.Clear();
+		object ICopiedEvent.CopyPersistent()
+		{
+			var copy = (UnityEvent<T0>)Activator.CreateInstance(GetType());
+			copy._persistent.AddRange(_persistent);
+			return copy;
+		}
 		public void Invoke(T0 arg)
 		{
 			foreach (UnityAction<T0> a in _persistent.Concat(_listeners).ToList()) a(arg);
