@@ -34,6 +34,7 @@ public class RateUsScript : MonoBehaviour
         EventManager.ChallengeStartEvent += EventManager_CounterUpEvent;
         EventManager.AvoidRedStartEvent += EventManager_CounterUpEvent;
         EventManager.StayInWhiteStartEvent += EventManager_CounterUpEvent;
+        EventManager.StayInGreenStartEvent += EventManager_CounterUpEvent;
         EventManager.PracticeStartEvent += EventManager_CounterUpEvent;
         EventManager.WhileAfterPlayersDeadEvent += EventManager_WhileAfterPlayersDeadEvent;
     }
@@ -162,6 +163,7 @@ public class RateUsScript : MonoBehaviour
         EventManager.ChallengeStartEvent -= EventManager_CounterUpEvent;
         EventManager.AvoidRedStartEvent -= EventManager_CounterUpEvent;
         EventManager.StayInWhiteStartEvent -= EventManager_CounterUpEvent;
+        EventManager.StayInGreenStartEvent -= EventManager_CounterUpEvent;
         EventManager.PracticeStartEvent -= EventManager_CounterUpEvent;
         EventManager.WhileAfterPlayersDeadEvent -= EventManager_WhileAfterPlayersDeadEvent;
     }

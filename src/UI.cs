@@ -1079,18 +1079,18 @@ public class UI : MonoBehaviourSingleton<UI>
     }
     #region Ads
     /// <summary>
-    /// Subscribes before the network check. If the device is offline, the subscription stays in
-    /// place and the game moves to the after-death flow.
+    /// Subscribes only after the network check. If the device is offline, the game moves to the
+    /// after-death flow.
     /// </summary>
     public void Evt_OnSaveMeAdButtonClicked()
     {
-        EventManager.AdRewardGrantedEvent += HandleAdClosed;
         _currentRewardType = AdRewardType.SAVEME;
         if (!CheckNetworkConnection())
         {
             MonoBehaviourSingleton<CustomPanelsController>.Instance.Evt_ShowCustomMessagePanel("Connect to Internet to continue by watching ad.", MonoBehaviourSingleton<EventManager>.Instance.WhileafterPlayerDead);
             return;
         }
+        EventManager.AdRewardGrantedEvent += HandleAdClosed;
         ToggleLoadingPanel();
         MonoBehaviourSingleton<SkullController>.Instance.PauseGame();
 
