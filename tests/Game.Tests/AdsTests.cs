@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>Jobs 4, 17, 18 and 19: save me, rate us, the ads and the no-ads purchase.</summary>
+public class AdsTests
+{
+	static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
+
+	[Fact]
+	public void SaveMeOfflineEndsTheRunAndTheVideoBringsTheHeroBackPaused()
+	{
+		string[] round = { "press play", "wait 0.5", "press start", "wait 4.5" };
+		string output = Host.Play(new[] { "press ok" }
+			.Concat(round).Concat(new[] { "network off", "press save me", "wait 0.3", "show", "press ok", "network on", "wait 1", "show" })
+			.Concat(round).Concat(new[] { "press save me", "wait 0.5", "show", "press resume", "wait 3", "show" }).ToArray());
+		string[] shows = output.Split("> show").Skip(1).ToArray();
+		Assert.Contains("Connect to Internet to continue by watching ad.", shows[0]);
+		Assert.Contains("panel: EndPanel", shows[1]);
+		Assert.Contains("PausePanel", shows[2]);
+		Assert.Contains("resume", shows[2]);
+		Assert.Equal(1, Count(output, "AD_Save_Watched"));
+		// Play went on after resume: the hero met the next bullet.
+		Assert.Equal(3, Count(output, "Endless_Death_0"));
+	}
+
+	[Fact]
+	public void RateUsAfterEnoughRoundsOpensTheStoreOnAVote()
+	{
+		string folder = SavedGame.Folder(d => d.RateUsOverflowCounter = 39);
+		// A follow-green round counts one, reaching the first threshold of 40.
+		string output = Host.Run(folder, "press game modes", "wait 0.5", "press follow green", "wait 0.5",
+			"press level 1", "wait 0.5", "press start", "wait 6.5", "show", "press no", "wait 0.5", "show", "press yes");
+		string[] shows = output.Split("> show").Skip(1).ToArray();
+		Assert.Contains("DO YOU LIKE PLAYING", shows[0]);
+		Assert.Contains("LET US KNOW WHY?", shows[1]);
+		Assert.Contains("[url] market://details?id=", shows[1]);
+		PlayerData save = SavedGame.Read(folder);
+		Assert.True(save.PlayerVotedInStore);
+		Assert.True(save.InterstitialAdsEnabled);
+	}
+
+	[Fact]
+	public void VideoPreloadsBannerShowsOffPlayInterstitialEveryFifthStart()
+	{
+		string folder = SavedGame.Folder(d => d.InterstitialAdsEnabled = true);
+		string[] round = { "press play", "wait 0.5", "press start", "wait 4.5", "press no thanks", "wait 1" };
+		string output = Host.Run(folder, Enumerable.Repeat(round, 4).SelectMany(r => r).Append("press play").ToArray());
+		Assert.Contains("[ads] rewarded video loading", output.Substring(0, output.IndexOf("> ")));
+		Assert.True(output.IndexOf("[ads] banner shown") > output.IndexOf("> press no thanks"));
+		Assert.Equal(1, Count(output, "[ads] interstitial shown"));
+		Assert.True(output.IndexOf("[ads] interstitial shown") > output.LastIndexOf("> press play"));
+	}
+
+	[Fact]
+	public void KeyKBuysNoAdsWithDiamondsAndHatOne()
+	{
+		string folder = Host.NewDataFolder();
+		string output = Host.Run(folder, "press ok", "press settings", "wait 0.5", "key K", "wait 0.5", "show",
+			"press back", "wait 0.5", "show", "wait 4");
+		string[] shows = output.Split("> show").Skip(1).ToArray();
+		Assert.Contains("panel: HATS", shows[0]);
+		Assert.Contains("panel: SETTINGS", shows[1]);
+		Assert.DoesNotContain("restore purchase", shows[1]);
+		Assert.DoesNotContain("[ads] banner", output);
+		PlayerData save = SavedGame.Read(folder);
+		Assert.True(save.HaveNoAds);
+		Assert.Equal(1000, save.DiamondAmount);
+		Assert.Equal(1, save.CurrentHat);
+		Assert.True(save.Hats[1]);
+	}
+}
+
+/// <summary>The save file the host leaves in a data folder, read and changed as it lies on the device.</summary>
+static class SavedGame
+{
+	static byte[] _started;
+
+	static SavedGame()
+	{
+		AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
+	}
+
+	static string File(string folder) => Path.Combine(folder, "muertedash_data.dat");
+
+#pragma warning disable SYSLIB0011
+	public static PlayerData Read(string folder)
+	{
+		using FileStream file = System.IO.File.OpenRead(File(folder));
+		return (PlayerData)new BinaryFormatter().Deserialize(file);
+	}
+
+	/// <summary>A new data folder holding the save of a game started once (update popup seen), changed by edit.</summary>
+	public static string Folder(Action<PlayerData> edit)
+	{
+		if (_started == null)
+		{
+			string first = Host.NewDataFolder();
+			Host.Run(first);
+			_started = System.IO.File.ReadAllBytes(File(first));
+		}
+		string folder = Host.NewDataFolder();
+		System.IO.File.WriteAllBytes(File(folder), _started);
+		PlayerData data = Read(folder);
+		data.UpdateCounter = 1;
+		edit(data);
+		using FileStream file = System.IO.File.Create(File(folder));
+		new BinaryFormatter().Serialize(file, data);
+		return folder;
+	}
+#pragma warning restore SYSLIB0011
+}
