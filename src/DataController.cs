@@ -175,6 +175,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
     public void SetUpdateCounter(int updateCounter)
     {
         _updateCounter = updateCounter;
+        SaveData();
     }
 
     public void SetWas100diamondsPopapWasShownToTrue()
@@ -881,8 +882,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
                 _highScore = data.HighScore;
 
                 // Copies use the in-memory lengths. The saved arrays must be at least that long;
-                // shorter ones throw IndexOutOfRangeException, which is not caught here and does
-                // not reset.
+                // shorter ones throw IndexOutOfRangeException, which leads to a reset below.
                 for (int i = 0; i < _freeGiftTime.Length; i++)
                 {
                     _freeGiftTime[i] = data.FreeGiftTime[i];
@@ -945,7 +945,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
 
                 _haveAllHatsFormCurtainPanel = data.HaveAllHatsFormCurtainPanel;
             }
-            catch (SerializationException e)
+            catch (Exception e)
             {
                 Debug.Log("Serialization error: " + e.Message);
                 file.Close();
