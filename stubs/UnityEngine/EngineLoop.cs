@@ -193,29 +193,40 @@ namespace UnityEngine
 	/// <summary>Trigger overlaps of enabled sphere colliders on active objects, checked each fixed step.</summary>
 	public static class Physics
 	{
-		private static readonly HashSet<(SphereCollider, SphereCollider)> Touching = new HashSet<(SphereCollider, SphereCollider)>();
+		private static Dictionary<long, (SphereCollider a, SphereCollider b)> _touching = new Dictionary<long, (SphereCollider, SphereCollider)>();
+		private static int _lastId;
 
 		internal static void Step()
 		{
-			SphereCollider[] all = GameObject.All.Where(g => g.activeInHierarchy)
-				.SelectMany(g => g.Components).OfType<SphereCollider>().Where(c => c.enabled && !c._destroyed).ToArray();
-			var now = new HashSet<(SphereCollider, SphereCollider)>();
+			// Only pairs with a script that listens for triggers on one side can raise a message.
+			var all = GameObject.All.SelectMany(g => g.Components).OfType<SphereCollider>()
+				.Where(c => c.enabled && !c._destroyed && c.gameObject.activeInHierarchy)
+				.Select(c => (collider: c, center: c.WorldCenter, radius: c.WorldRadius, listens: Listens(c.gameObject))).ToArray();
+			var now = new Dictionary<long, (SphereCollider, SphereCollider)>();
 			for (int i = 0; i < all.Length; i++)
-				for (int j = i + 1; j < all.Length; j++)
+				for (int j = 0; j < all.Length && all[i].listens; j++)
 				{
-					SphereCollider a = all[i], b = all[j];
-					if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger)) continue;
-					if (Vector3.Distance(a.WorldCenter, b.WorldCenter) < a.WorldRadius + b.WorldRadius) now.Add((a, b));
+					var (a, b) = (all[i], all[j]);
+					if (j == i || b.listens && j < i || !(a.collider.isTrigger || b.collider.isTrigger) || a.collider.gameObject == b.collider.gameObject) continue;
+					if ((a.center - b.center).sqrMagnitude >= (a.radius + b.radius) * (a.radius + b.radius)) continue;
+					if (a.collider.Id == 0) a.collider.Id = ++_lastId;
+					if (b.collider.Id == 0) b.collider.Id = ++_lastId;
+					now[Math.Min(a.collider.Id, b.collider.Id) * (1L << 32) + Math.Max(a.collider.Id, b.collider.Id)] = (a.collider, b.collider);
 				}
-			foreach (var pair in now.Where(p => !Touching.Contains(p) && !Touching.Contains((p.Item2, p.Item1))).ToList())
-				Notify(pair, "OnTriggerEnter");
-			foreach (var pair in Touching.Where(p => !now.Contains(p)).ToList())
-				if (pair.Item1 && pair.Item2 && pair.Item1.enabled && pair.Item2.enabled
-					&& pair.Item1.gameObject.activeInHierarchy && pair.Item2.gameObject.activeInHierarchy)
-					Notify(pair, "OnTriggerExit");
-			Touching.Clear();
-			Touching.UnionWith(now);
+			var before = _touching;
+			_touching = now;
+			foreach (var pair in now)
+				if (!before.ContainsKey(pair.Key)) Notify(pair.Value, "OnTriggerEnter");
+			foreach (var pair in before)
+			{
+				var (a, b) = pair.Value;
+				if (!now.ContainsKey(pair.Key) && a && b && a.enabled && b.enabled && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
+					Notify(pair.Value, "OnTriggerExit");
+			}
 		}
+
+		private static bool Listens(GameObject g) => g.Components.Any(c => c is MonoBehaviour m
+			&& (EngineLoop.FindMethod(m.GetType(), "OnTriggerEnter") != null || EngineLoop.FindMethod(m.GetType(), "OnTriggerExit") != null));
 
 		private static void Notify((SphereCollider a, SphereCollider b) pair, string message)
 		{
@@ -229,8 +240,16 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		private bool _enabled = true;
+		internal int Id;
 		public bool enabled { get => _enabled; set => _enabled = value; }
 		public bool isTrigger;
+
+		internal override Component CloneComponent()
+		{
+			var c = (Collider)base.CloneComponent();
+			c.Id = 0;
+			return c;
+		}
 	}
 
 	public class SphereCollider : Collider
