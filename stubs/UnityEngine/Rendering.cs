@@ -108,8 +108,14 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
+		private float _volume = 1f;
 		public bool loop, mute;
+		/// <summary>A change while playing is heard, so it prints.</summary>
+		public float volume
+		{
+			get => _volume;
+			set { if (isPlaying && value != _volume) Console.WriteLine($"[sound] {name} volume {value:0.##}"); _volume = value; }
+		}
 		public bool isPlaying { get; private set; }
 
 		public void Play()

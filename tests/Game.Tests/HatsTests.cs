@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using Xunit;
+
+/// <summary>Job 20: the worn hat is saved and put back at start; 100 diamonds bring a one-time prompt to the new-hat panel.</summary>
+public class HatsTests
+{
+	[Fact]
+	public void WornHatIsKeptAndTheHundredDiamondPromptLeadsToTheNewHatPanelOnce()
+	{
+		string data = Host.NewDataFolder();
+		// The K purchase: +1000 diamonds, hat 1 worn, the hats panel; back on the main menu the prompt.
+		string first = Host.Run(data, "press ok", "wait 1", "key K", "wait 1", "press back", "wait 0.5", "show",
+			"press ok", "wait 0.5", "show", "press back", "wait 0.5", "show");
+		string[] shows = first.Split("> show");
+		Assert.Contains("You have 100 diamonds, lets go shopping!", shows[1]);
+		Assert.Contains("panel: NEW HAT", shows[2]);
+		Assert.Contains("1000", shows[2]);
+		Assert.Contains("panel: HATS", shows[3]);
+
+		string second = Host.Run(data, "show");
+		Assert.DoesNotContain("lets go shopping", second);
+		Assert.Equal(1, SavedField(data, "CurrentHat"));
+	}
+
+	/// <summary>A field of the save file the host left.</summary>
+	static object SavedField(string data, string field)
+	{
+		AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
+		using FileStream file = File.OpenRead(Path.Combine(data, "muertedash_data.dat"));
+#pragma warning disable SYSLIB0011
+		object save = new BinaryFormatter().Deserialize(file);
+#pragma warning restore SYSLIB0011
+		return save.GetType().GetField(field).GetValue(save);
+	}
+}
