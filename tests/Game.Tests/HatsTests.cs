@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 
 /// <summary>Job 20: the worn hat is saved and put back at start; 100 diamonds bring a one-time prompt to the new-hat panel.</summary>
@@ -21,17 +18,6 @@ public class HatsTests
 
 		string second = Host.Run(data, "show");
 		Assert.DoesNotContain("lets go shopping", second);
-		Assert.Equal(1, SavedField(data, "CurrentHat"));
-	}
-
-	/// <summary>A field of the save file the host left.</summary>
-	static object SavedField(string data, string field)
-	{
-		AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
-		using FileStream file = File.OpenRead(Path.Combine(data, "muertedash_data.dat"));
-#pragma warning disable SYSLIB0011
-		object save = new BinaryFormatter().Deserialize(file);
-#pragma warning restore SYSLIB0011
-		return save.GetType().GetField(field).GetValue(save);
+		Assert.Equal(1, SaveFile.Read(data).CurrentHat);
 	}
 }
