@@ -30,7 +30,7 @@ public class AdsTests
 	[Fact]
 	public void RateUsAfterEnoughRoundsOpensTheStoreOnAVote()
 	{
-		string folder = SavedGame.Folder(d => d.RateUsOverflowCounter = 39);
+		string folder = SaveFile.Started(d => d.RateUsOverflowCounter = 39);
 		// A follow-green round counts one, reaching the first threshold of 40.
 		string output = Host.Run(folder, "press game modes", "wait 0.5", "press follow green", "wait 0.5",
 			"press level 1", "wait 0.5", "press start", "wait 6.5", "show", "press no", "wait 0.5", "show", "press yes");
@@ -38,7 +38,7 @@ public class AdsTests
 		Assert.Contains("DO YOU LIKE PLAYING", shows[0]);
 		Assert.Contains("LET US KNOW WHY?", shows[1]);
 		Assert.Contains("[url] market://details?id=", shows[1]);
-		PlayerData save = SavedGame.Read(folder);
+		PlayerData save = SaveFile.Read(folder);
 		Assert.True(save.PlayerVotedInStore);
 		Assert.True(save.InterstitialAdsEnabled);
 	}
@@ -46,7 +46,7 @@ public class AdsTests
 	[Fact]
 	public void VideoPreloadsBannerShowsOffPlayInterstitialEveryFifthStart()
 	{
-		string folder = SavedGame.Folder(d => d.InterstitialAdsEnabled = true);
+		string folder = SaveFile.Started(d => d.InterstitialAdsEnabled = true);
 		string[] round = { "press play", "wait 0.5", "press start", "wait 4.5", "press no thanks", "wait 1" };
 		string output = Host.Run(folder, Enumerable.Repeat(round, 4).SelectMany(r => r).Append("press play").ToArray());
 		Assert.Contains("[ads] rewarded video loading", output.Substring(0, output.IndexOf("> ")));
@@ -66,50 +66,10 @@ public class AdsTests
 		Assert.Contains("panel: SETTINGS", shows[1]);
 		Assert.DoesNotContain("restore purchase", shows[1]);
 		Assert.DoesNotContain("[ads] banner", output);
-		PlayerData save = SavedGame.Read(folder);
+		PlayerData save = SaveFile.Read(folder);
 		Assert.True(save.HaveNoAds);
 		Assert.Equal(1000, save.DiamondAmount);
 		Assert.Equal(1, save.CurrentHat);
 		Assert.True(save.Hats[1]);
 	}
-}
-
-/// <summary>The save file the host leaves in a data folder, read and changed as it lies on the device.</summary>
-static class SavedGame
-{
-	static byte[] _started;
-
-	static SavedGame()
-	{
-		AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
-	}
-
-	static string File(string folder) => Path.Combine(folder, "muertedash_data.dat");
-
-#pragma warning disable SYSLIB0011
-	public static PlayerData Read(string folder)
-	{
-		using FileStream file = System.IO.File.OpenRead(File(folder));
-		return (PlayerData)new BinaryFormatter().Deserialize(file);
-	}
-
-	/// <summary>A new data folder holding the save of a game started once (update popup seen), changed by edit.</summary>
-	public static string Folder(Action<PlayerData> edit)
-	{
-		if (_started == null)
-		{
-			string first = Host.NewDataFolder();
-			Host.Run(first);
-			_started = System.IO.File.ReadAllBytes(File(first));
-		}
-		string folder = Host.NewDataFolder();
-		System.IO.File.WriteAllBytes(File(folder), _started);
-		PlayerData data = Read(folder);
-		data.UpdateCounter = 1;
-		edit(data);
-		using FileStream file = System.IO.File.Create(File(folder));
-		new BinaryFormatter().Serialize(file, data);
-		return folder;
-	}
-#pragma warning restore SYSLIB0011
 }

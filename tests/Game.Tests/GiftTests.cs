@@ -16,14 +16,14 @@ public class GiftTests
 	[Fact]
 	public void FreeGiftPaysFromTheTableThenLocksTheButtonWithACountdown()
 	{
-		string folder = SavedGame.Folder(d => d.Was100diamondsPopapWasShown = true);
+		string folder = SaveFile.Started(d => d.Was100diamondsPopapWasShown = true);
 		string output = Host.Run(folder, "press free gift", "wait 0.5", "press open", "wait 3.5",
 			"press continue", "wait 0.5", "show", "press free gift");
 		string menu = output.Substring(output.LastIndexOf("> show"));
 		Assert.InRange(Countdown(menu), 4 * 60, 5 * 60 - 1);
 		Assert.Contains("free gift (locked)", menu);
 		Assert.Contains("'free gift' cannot be tapped now", menu);
-		PlayerData save = SavedGame.Read(folder);
+		PlayerData save = SaveFile.Read(folder);
 		Assert.Equal(1, save.GiftCounter);
 		Assert.InRange(save.DiamondAmount, 100, 150);
 	}
@@ -35,7 +35,7 @@ public class GiftTests
 		foreach ((int count, int minutes) in new[] { (0, 0), (2, 15), (3, 60), (7, 360) })
 		{
 			DateTime last = DateTime.Now.AddSeconds(-30);
-			string folder = SavedGame.Folder(d =>
+			string folder = SaveFile.Started(d =>
 			{
 				d.GiftCounter = count;
 				d.FreeGiftTime = new[] { last.Year, last.Month, last.Day, last.Hour, last.Minute, last.Second };
@@ -56,13 +56,13 @@ public class GiftTests
 	[Fact]
 	public void AdGiftThanksAndGivesThirtyDiamondsEachTime()
 	{
-		string folder = SavedGame.Folder(d => { });
+		string folder = SaveFile.Started(d => { });
 		string[] adGift = { "press ad gift", "wait 1", "show", "press open", "wait 3.5", "press continue", "wait 0.5" };
 		string output = Host.Run(folder, new[] { "network off", "press ad gift", "wait 0.3", "show", "press ok", "network on" }
 			.Concat(adGift).Concat(adGift).Concat(new[] { "show" }).ToArray());
 		Assert.Contains("Connect to Internet to receive award for watching ad.", output);
 		Assert.Equal(2, Regex.Matches(output, @"panel: FREE GIFT.*\ntexts: .*Thank you!").Count);
 		Assert.Contains("panel: EndPanel", output.Substring(output.LastIndexOf("> show")));
-		Assert.Equal(60, SavedGame.Read(folder).DiamondAmount);
+		Assert.Equal(60, SaveFile.Read(folder).DiamondAmount);
 	}
 }

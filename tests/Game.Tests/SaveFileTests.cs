@@ -26,6 +26,25 @@ static class SaveFile
 		new BinaryFormatter().Serialize(file, data);
 		return folder;
 	}
+
+	static byte[] _started;
+
+	/// <summary>A new data folder holding the save of a game started once (update popup seen), changed by edit.</summary>
+	public static string Started(Action<PlayerData> edit)
+	{
+		if (_started == null)
+		{
+			string first = Host.NewDataFolder();
+			Host.Run(first);
+			_started = File.ReadAllBytes(In(first));
+		}
+		string folder = Host.NewDataFolder();
+		File.WriteAllBytes(In(folder), _started);
+		PlayerData data = Read(folder);
+		data.UpdateCounter = 1;
+		edit(data);
+		return Write(data, folder);
+	}
 }
 
 /// <summary>Job 25: a save file that is not the game's data, or is damaged, is replaced and the game starts clean.</summary>
