@@ -72,6 +72,11 @@ static partial class Scene
         World world = BuildWorld(r, effects, colors);
         BuildCanvas(r, world, gameState);
 
+        // The main-menu skull goes last, so its script starts after UI's: UI's start panel reports
+        // the main menu (as any unlisted panel does), and the skull's own ready-to-start handler,
+        // which hides it for the run, must come after that.
+        world.MenuSkull.transform.SetParent(r, false);
+
         Kit.FillBlanks();
         root.SetActive(true);
     }
@@ -86,6 +91,7 @@ static partial class Scene
         public MeshRenderer SkullRenderer;
         public GameObject SkullBone;
         public GameObject AnimatingSkullBone;
+        public GameObject MenuSkull;
     }
 
     static World BuildWorld(Transform r, EffectsManager effects, ColorControler colors)
@@ -139,6 +145,9 @@ static partial class Scene
         Kit.Set(emotions, "_SpriteMeshInstance", zenon.AddComponent<SpriteMeshInstance>());
         // Unity's AnimationEvent on the hero's happy state, and its idle picker.
         zenonAnimator.AddEvent("Happy", 0f, "Evt_ResetSpritesToStandard");
+        // The one-shot faces go back to the happy state when their clip ends, which unlocks them.
+        zenonAnimator.AddEvent("FinishedCircle", 1f, "Evt_ResetSpritesToStandard");
+        zenonAnimator.AddEvent("DiamondCollected", 1f, "Evt_ResetSpritesToStandard");
         zenonAnimator.AddBehaviour("Happy", ScriptableObject.CreateInstance<RandomizeIdles>());
         GameObject emotionTrigger = Kit.Obj("EmotionTrigger", hero.transform);
         Kit.Add<BulletCollisionCall>(emotionTrigger);
@@ -207,6 +216,7 @@ static partial class Scene
         SkullMainScreenAnimation menuSkullScript = Kit.Add<SkullMainScreenAnimation>(menuSkull);
         Kit.Set(menuSkullScript, "skullGO", menuSkullModel);
         Kit.Set(menuSkullScript, "skullHatGO", world.AnimatingSkullBone);
+        world.MenuSkull = menuSkull;
 
         // The zone of the zone modes: its reflector covers the hero's start, hidden until used.
         GameObject area = Kit.Obj("Area", w);

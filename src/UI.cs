@@ -934,6 +934,7 @@ public class UI : MonoBehaviourSingleton<UI>
 
         if (MonoBehaviourSingleton<DataController>.Instance.GetIsTutorialEnded() == false)
         {
+            _TutorialText.gameObject.SetActive(true);
             _TutorialText.text = string.Empty;
             StartCoroutine(TutorialTextCoroutine());
         }
