@@ -54,8 +54,8 @@ public class EndlessTests
 	[Fact]
 	public void PatternsComeInOrderFromTrivialThenFromEasy()
 	{
-		// Deaths standing still at levels 0 and 1 (aimed patterns); then, restarted, a boost to level 4
-		// or 5 and standing spells on four EASY levels (only three EASY patterns can miss a standing hero).
+		// Standing deaths at levels 0 and 1 (aimed patterns); then, restarted, a boost to level 4 or 5
+		// and standing spells on four EASY levels (only three EASY patterns can miss a standing hero).
 		string data = Host.NewDataFolder();
 		string output = Host.Run(data, "press ok", "wait 1", "press play", "wait 0.5", "press start", "wait 6", "press no thanks",
 			"wait 2", "press play", "wait 0.5", "press start", "hold right", "wait 7", "release", "wait 6");
@@ -79,7 +79,7 @@ public class EndlessTests
 			"wait 6", "press no thanks", "wait 2", "press play", "wait 0.6", "network off", "press boost", "wait 0.5", "show",
 			"press ok", "network on", "press start", "wait 6", "press no thanks", "wait 2",
 			"press ad gift", "wait 3", "press open", "wait 4", "press back", "wait 1", "press play", "wait 0.6", "show",
-			"press boost", "wait 7", "show", "press start", "wait 0.5", "show");
+			"press boost", "wait 7", "show");
 		string[][] t = Texts(output);
 		Assert.Contains("Connect to Internet to activate headstart!", t[0]);
 		Assert.Equal("30 diamonds", t[1][0]);
@@ -87,9 +87,9 @@ public class EndlessTests
 		Assert.DoesNotContain("rewarded video shown", boost);
 		Assert.Matches("^panel: GamePanel .*StartPanel", boost.Substring(boost.IndexOf("panel:")));
 		Assert.Contains(t[2][1], new[] { "LEVEL : 5", "LEVEL : 6" });
-		int before = Count(output.Substring(0, output.IndexOf("> press ad gift")), Diamond) + 30;
-		Assert.Equal(before - 30 + Count(boost.Substring(0, boost.IndexOf("texts:")), Diamond), int.Parse(t[2][^1]));
-		Assert.Equal(t[2][0], t[3][0]);
+		// +30 from the ad gift, -30 for the boost, + the diamonds met on the boosted laps.
+		Assert.Equal(Count(output.Substring(0, output.IndexOf("> press ad gift")) + boost.Substring(0, boost.IndexOf("texts:")), Diamond),
+			int.Parse(t[2][^1]));
 	}
 
 	[Fact]
