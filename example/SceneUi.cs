@@ -5,8 +5,10 @@ using UnityEngine.UI;
 /// <summary>
 /// The canvas: UI.PanelsParrent's panels under the names UI maps them by, their texts and
 /// buttons with the listeners the Inspector would hold, the pop-ups, and last the managers that
-/// point into it. UI is created last of all, so it is the last class to report in: every
-/// DataWasInitializedEvent subscriber has started by then.
+/// point into it. UI and then ChallengeController come after the other managers, so every
+/// DataWasInitializedEvent subscriber has started before the last classes report in.
+/// ChallengeController comes after UI so that on a challenge win UI shows the challenge panel
+/// first and the gift panel then opens over it.
 /// </summary>
 static partial class Scene
 {
@@ -223,16 +225,7 @@ static partial class Scene
         CanvasGroup white = Popup("WhitePanel", false);
         Kit.Set(gameState, "SplashPanel", Popup("SplashPanel", true));
 
-        // The managers that point into the canvas, then UI, the last to report in.
-        challenge = Kit.Add<ChallengeController>(Kit.Obj("ChallengeController", r));
-        Kit.Set(challenge, "_DailyDescription", dailyDescription);
-        Kit.Set(challenge, "_DailyRewardStripe", rewardStripe);
-        Kit.Set(challenge, "_DailyCompletedStripe", completedStripe);
-        Kit.Set(challenge, "_DailyChallengePanel", challengePanel.gameObject);
-        Kit.Set(challenge, "_AdditionalTextInGamePanel", additionalText);
-        Kit.Set(challenge, "_DailyRewardIcon", dailyRewardIcon);
-        Kit.Set(challenge, "_DailyChallengeTimer", dailyTimer);
-
+        // The managers that point into the canvas, then UI and ChallengeController.
         gift = Kit.Add<GiftController>(Kit.Obj("GiftController", r));
         Kit.Set(gift, "_Gift", giftBox);
         Kit.Set(gift, "_GiftButton", open.gameObject);
@@ -288,6 +281,15 @@ static partial class Scene
         Kit.Set(ui, "_NewUpdatePanelBG", newUpdateBackground);
         Kit.Set(ui, "_TutorialText", tutorialText);
         Kit.Set(ui, "_TutorialAnimationElement", tapHint);
+
+        challenge = Kit.Add<ChallengeController>(Kit.Obj("ChallengeController", r));
+        Kit.Set(challenge, "_DailyDescription", dailyDescription);
+        Kit.Set(challenge, "_DailyRewardStripe", rewardStripe);
+        Kit.Set(challenge, "_DailyCompletedStripe", completedStripe);
+        Kit.Set(challenge, "_DailyChallengePanel", challengePanel.gameObject);
+        Kit.Set(challenge, "_AdditionalTextInGamePanel", additionalText);
+        Kit.Set(challenge, "_DailyRewardIcon", dailyRewardIcon);
+        Kit.Set(challenge, "_DailyChallengeTimer", dailyTimer);
     }
 
     /// <summary>
