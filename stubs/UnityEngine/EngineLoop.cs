@@ -43,7 +43,7 @@ namespace UnityEngine
 	{
 		private const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		private static readonly List<MonoBehaviour> Scripts = new List<MonoBehaviour>();
-		private static readonly List<(MonoBehaviour target, string method, float at, float repeat)> Invokes = new List<(MonoBehaviour, string, float, float)>();
+		private static readonly List<(MonoBehaviour target, string method, float at)> Invokes = new List<(MonoBehaviour, string, float)>();
 		private static readonly List<(Object obj, float at)> Destroys = new List<(Object, float)>();
 		private static readonly Dictionary<(Type, string), MethodInfo> Methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static readonly List<Animator> Animators = new List<Animator>();
@@ -91,7 +91,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			float dt = 1f / 60f * Time.timeScale;
-			Time.unscaledDeltaTime = 1f / 60f;
 			Time.frameCount++;
 			RunStarts();
 			while (_fixedTime + Time.fixedDeltaTime <= Time.time + dt + 1e-6f)
@@ -148,13 +147,8 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat) =>
-			Invokes.Add((target, method, Time.time + delay, repeat));
-
-		internal static void CancelInvoke(MonoBehaviour target, string method) =>
-			Invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
-
-		internal static bool IsInvoking(MonoBehaviour target, string method) => Invokes.Any(i => i.target == target && i.method == method);
+		internal static void AddInvoke(MonoBehaviour target, string method, float delay) =>
+			Invokes.Add((target, method, Time.time + delay));
 
 		private static void RunInvokes()
 		{
@@ -162,7 +156,6 @@ namespace UnityEngine
 			{
 				Invokes.Remove(inv);
 				if (inv.target._destroyed) continue;
-				if (inv.repeat > 0f) Invokes.Add((inv.target, inv.method, inv.at + inv.repeat, inv.repeat));
 				SendMessage(inv.target, inv.method);
 			}
 		}
@@ -184,7 +177,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; } = 1f / 60f;
-		public static float unscaledDeltaTime { get; internal set; } = 1f / 60f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; internal set; }

@@ -52,9 +52,6 @@ namespace UnityEngine
 			(T)Clone(original, parent, true, position, rotation);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
 
-		public static T FindObjectOfType<T>() where T : Object =>
-			GameObject.All.Where(g => g.activeInHierarchy).SelectMany(g => g.Components).OfType<T>().FirstOrDefault();
-
 		private static Object Clone(Object original, Transform parent, bool place = false, Vector3 position = default, Quaternion rotation = default)
 		{
 			if (original is ScriptableObject so)
@@ -160,8 +157,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
 
-		public static GameObject Find(string name) => All.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-		public static GameObject FindWithTag(string tag) => All.FirstOrDefault(g => g._tag == tag && g.activeInHierarchy);
 
 		public void SendMessage(string method, object value = null)
 		{
@@ -248,10 +243,8 @@ namespace UnityEngine
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public bool CompareTag(string t) => gameObject.CompareTag(t);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
 
 		internal virtual Component CloneComponent() => (Component)MemberwiseClone();
 
@@ -285,7 +278,6 @@ namespace UnityEngine
 					EngineLoop.SendMessage(m, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled => _enabled && gameObject.activeInHierarchy;
 
 		/// <summary>Awake the first time the object is active, then OnEnable when enabled.</summary>
 		internal void Wake()
@@ -327,7 +319,6 @@ namespace UnityEngine
 		public int childCount => Children.Count;
 		public Transform GetChild(int index) => Children[index];
 		public IEnumerator GetEnumerator() => Children.ToList().GetEnumerator();
-		public Transform root => _parent == null ? this : _parent.root;
 
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -407,7 +398,6 @@ namespace UnityEngine
 			rotation = q * rotation;
 		}
 
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
@@ -477,12 +467,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			MethodInfo m = EngineLoop.FindMethod(GetType(), methodName);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
-
 		public void StopCoroutine(IEnumerator routine)
 		{
 			foreach (Coroutine c in Routines.Where(c => c.Routine == routine).ToList()) c.Stop();
@@ -493,11 +477,7 @@ namespace UnityEngine
 			foreach (Coroutine c in Routines.ToList()) c.Stop();
 		}
 
-		public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time, -1f);
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.AddInvoke(this, methodName, time, repeatRate);
-		public void CancelInvoke() => EngineLoop.CancelInvoke(this, null);
-		public void CancelInvoke(string methodName) => EngineLoop.CancelInvoke(this, methodName);
-		public bool IsInvoking(string methodName) => EngineLoop.IsInvoking(this, methodName);
+		public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time);
 
 		public static void print(object message) => Debug.Log(message);
 	}

@@ -35,8 +35,6 @@ namespace UnityEngine
 		public Material(Material source) { name = source.name; color = source.color; _values = new Dictionary<string, float>(source._values); }
 		public void SetInt(string property, int value) => _values[property] = value;
 		public void SetFloat(string property, float value) => _values[property] = value;
-		public float GetFloat(string property) => _values.TryGetValue(property, out float v) ? v : 0f;
-		public int GetInt(string property) => (int)GetFloat(property);
 	}
 
 	public class Sprite : Object
@@ -59,7 +57,6 @@ namespace UnityEngine
 		}
 		public Material sharedMaterial { get => _materials[0]; set => _materials[0] = value; }
 		public Material[] materials { get => (Material[])_materials.Clone(); set { _materials = (Material[])value.Clone(); _copied = true; } }
-		public Material[] sharedMaterials { get => (Material[])_materials.Clone(); set => _materials = (Material[])value.Clone(); }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -206,13 +203,11 @@ namespace UnityEngine
 
 		public void Play(string stateName) => Enter(stateName);
 		public void SetTrigger(string name) { _parameters[name] = true; Enter(name); }
-		public void ResetTrigger(string name) => _parameters.Remove(name);
 		public void SetBool(string name, bool value)
 		{
 			_parameters[name] = value;
 			if (value) Enter(name);
 		}
-		public bool GetBool(string name) => _parameters.TryGetValue(name, out object v) && v is bool b && b;
 		public void SetInteger(string name, int value) => _parameters[name] = value;
 		public void SetFloat(string name, float value) => _parameters[name] = value;
 		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) =>

@@ -23,7 +23,6 @@ namespace UnityEngine.Events
 		private readonly List<UnityAction> _listeners = new List<UnityAction>();
 		public void AddPersistentListener(UnityAction call) => _persistent.Add(call);
 		public void AddListener(UnityAction call) => _listeners.Add(call);
-		public void RemoveListener(UnityAction call) => _listeners.Remove(call);
 		public void RemoveAllListeners() => _listeners.Clear();
 		object ICopiedEvent.CopyPersistent()
 		{
