@@ -143,7 +143,8 @@ static partial class Scene
         Kit.Set(emotions, "_ZenonMainAnimator", zenonAnimator);
         Kit.Set(emotions, "_ZenonEyesAnimator", Kit.Obj("Eyes", zenon.transform).AddComponent<Animator>());
         Kit.Set(emotions, "_SpriteMeshInstance", zenon.AddComponent<SpriteMeshInstance>());
-        // Unity's AnimationEvent on the hero's happy state, and its idle picker.
+        // Unity's AnimationEvent on the hero's happy state, its default state, and its idle picker.
+        zenonAnimator.defaultState = "Happy";
         zenonAnimator.AddEvent("Happy", 0f, "Evt_ResetSpritesToStandard");
         // The one-shot faces go back to the happy state when their clip ends, which unlocks them.
         zenonAnimator.AddEvent("FinishedCircle", 1f, "Evt_ResetSpritesToStandard");

@@ -156,6 +156,7 @@ public class AdManager : MonoBehaviourSingleton<AdManager>
 				_interstitial = new InterstitialAd(ID_INTERSTITIAL_AD);
 				_interstitial.OnAdLoaded += HandleInterstitialAdLoaded;
 				_interstitial.OnAdFailedToLoad += HandleInterstitialAdFailedToLoad;
+				_interstitial.OnAdClosed += HandleInterstitialAdClosed;
 
 				_interstitial.LoadAd(createAdRequest());
 				_adInterstitialLoading = true;

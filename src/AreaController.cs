@@ -101,8 +101,8 @@ public class AreaController : MonoBehaviourSingleton<AreaController>
     }
 
     /// <summary>
-    /// Ten turns of minus 10 degrees give a 100 degree counter-clockwise offset for the red zone,
-    /// and it adds to the current rotation on every activation.
+    /// Ten turns of minus 10 degrees give a 100 degree counter-clockwise offset for the red zone
+    /// from the start pose, which every activation restores first.
     /// </summary>
     void SetForBurningAreaPos()
     {
@@ -133,6 +133,7 @@ public class AreaController : MonoBehaviourSingleton<AreaController>
     {
         // Stays paused after setup; the start events unpause it.
         _isPaused = true;
+        ResetPos();
         var challenge = MonoBehaviourSingleton<GameStateManager>.Instance.Challenge;
         var mode = MonoBehaviourSingleton<GameStateManager>.Instance.PlayMode;
 

@@ -171,6 +171,7 @@ public class ChallengeController : MonoBehaviourSingleton<ChallengeController> {
         // Random.Range with ints excludes the upper bound, so rng is 1, 2 or 3.
         int rng = UnityEngine.Random.Range(1, 4);
         MonoBehaviourSingleton<DataController>.Instance.SetTodayChallenge(rng);
+        MonoBehaviourSingleton<GameStateManager>.Instance.Challenge = (CHALLENGE)rng;
         SetDescription(rng);
         int patternNumber;
         // rng2 is 0 to 4, selecting one of five pattern numbers for the chosen challenge type.

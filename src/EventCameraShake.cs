@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 public class EventCameraShake : MonoBehaviour
 {
@@ -16,12 +17,16 @@ public class EventCameraShake : MonoBehaviour
     [SerializeField]
     private GameObject[] _MovableGOArrayBig;
 
+    private readonly Dictionary<GameObject, Vector3> _restPositions = new Dictionary<GameObject, Vector3>();
+
     // Use this for initialization
     private void Start()
     {
         EventManager.LvlUpEvent += Evt_CameraShake;
         EventManager.WildSkullAppearedEvent += Evt_CameraShakeBig;
         EventManager.PlayerIsDeadEvent += Evt_CameraShakeBig;
+        foreach (GameObject go in _MovableGOArraySmall) _restPositions[go] = go.transform.position;
+        foreach (GameObject go in _MovableGOArrayBig) _restPositions[go] = go.transform.position;
     }
     /// <summary>
     /// Index 0 of both arrays holds the small shake settings and index 1 the big one, so each array
@@ -44,13 +49,13 @@ public class EventCameraShake : MonoBehaviour
     IEnumerator Shake(GameObject[] _shakableObjects)
     {
         float elapsed = 0.0f;
-        // Positions are captured when the shake starts and restored at the end, so objects return
-        // to where they were.
+        // Rest positions are taken once at start and restored at the end, so a shake that begins
+        // during another one still brings the objects back to where they rest.
         Vector3[] originalGOPos = new Vector3[_shakableObjects.Length];
 
         for (int i = 0; i < _shakableObjects.Length; i++)
         {
-            originalGOPos[i] = _shakableObjects[i].transform.position;
+            originalGOPos[i] = _restPositions[_shakableObjects[i]];
         }
 
         // Duration and magnitude are read from fields each frame, so a later event changes an

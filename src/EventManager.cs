@@ -625,6 +625,16 @@ public class EventManager : MonoBehaviourSingleton<EventManager>
     /// </summary>
     public static event _TutorialStartedEvent TutorialStartedEvent;
 
+    public void TutorialStarted()
+    {
+        if (_wantDebugInfoAboutEvents)
+        {
+            Debug.Log("TUTORIAL_STARTED");
+        }
+
+        TutorialStartedEvent();
+    }
+
     public delegate void _ShowShopPanelEvent(bool goToCurrentHatOrHing, bool isFromEndPanelOrCurtain);
 
     public static event _ShowShopPanelEvent ShowShopPanelEvent;

@@ -72,6 +72,7 @@ public class FirebaseManager : MonoBehaviourSingleton<FirebaseManager> {
 		EventManager.PlayerIsBoostedEvent+=EventManager_PlayerIsBoostedEvent;
 		EventManager.PlayerIsSavedEvent+=EventManager_PlayerIsSavedEvent;
 		EventManager.ShowGiftPanelEvent+=EventManager_ShowGiftPanelEvent;
+		EventManager.TutorialStartedEvent+=EventManager_TutorialStartedEvent;
 		EventManager.TutorialFinishedEvent+=EventManager_TutorialFinishedEvent;
 		EventManager.PlayerWonChallengeEvent+=EventManager_PlayerWonChallengeEvent;
 		EventManager.PlayerWonPracticeLevelEvent+=EventManager_PlayerWonPracticeLevelEvent;
@@ -439,9 +440,6 @@ public class FirebaseManager : MonoBehaviourSingleton<FirebaseManager> {
 		}
 	}
 
-	/// <summary>
-	/// This handler is never subscribed in Start, so GAME_TUTORIAL_START is never sent from here.
-	/// </summary>
 	void EventManager_TutorialStartedEvent ()  {
 
 		if (_isAnalyticsEnabled)

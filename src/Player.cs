@@ -368,7 +368,7 @@ public class Player : MonoBehaviourSingleton<Player>
 
         _playerDir = PlayerDirection.STOP;
         _correctWay = true;
-        _checkpoint = 0f;
+        _checkpoint = 3.6f;
         _playerSpeed = PLAYER_STARTING_SPEED;
         _prevDeg = 0;
         _currDeg = 0;
@@ -435,6 +435,7 @@ public class Player : MonoBehaviourSingleton<Player>
         _FillingCircleImage.gameObject.SetActive(false);
         _Circle.SetActive(false);
         _PlayerModel.SetActive(false);
+        _PlayerMainTrigger.enabled = false;
     }
 
     void ShowCircleAndPlayer()
@@ -442,6 +443,7 @@ public class Player : MonoBehaviourSingleton<Player>
         _FillingCircleImage.gameObject.SetActive(true);
         _Circle.SetActive(true);
         _PlayerModel.SetActive(true);
+        _PlayerMainTrigger.enabled = true;
     }
 
     private void DailyChallengeStart()

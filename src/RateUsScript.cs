@@ -132,6 +132,7 @@ public class RateUsScript : MonoBehaviour
     {
 
         _rateUsCounter = 0;
+        DataController.Instance.SetRateUsOverflowCounter(_rateUsCounter);
 
         _rateUsThreshold = RATE_US_THRESHOLD_MIN;
     }

@@ -937,6 +937,7 @@ public class UI : MonoBehaviourSingleton<UI>
             _TutorialText.gameObject.SetActive(true);
             _TutorialText.text = string.Empty;
             StartCoroutine(TutorialTextCoroutine());
+            MonoBehaviourSingleton<EventManager>.Instance.TutorialStarted();
         }
         else
         {
@@ -1193,6 +1194,7 @@ public class UI : MonoBehaviourSingleton<UI>
             FunctionsExtension.ShowPanel(MonoBehaviourSingleton<CustomPanelsController>.Instance.LoadingPanel);
 
             MonoBehaviourSingleton<AdManager>.Instance.SetAdFailed(false);
+            MonoBehaviourSingleton<AdManager>.Instance.ResetVideoAdRetries();
 
             _LoadingCoroutine = CountdownToError();
             StartCoroutine(_LoadingCoroutine);

@@ -280,7 +280,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Awake the first time the object is active, then OnEnable when enabled.</summary>
-		internal void Wake()
+		internal virtual void Wake()
 		{
 			if (!(this is MonoBehaviour m)) { Awoken = true; return; }
 			if (!Awoken)

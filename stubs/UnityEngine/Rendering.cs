@@ -170,6 +170,8 @@ namespace UnityEngine
 		public string currentState = "";
 		/// <summary>Length of the clip that GetCurrentAnimatorClipInfo reports.</summary>
 		public float clipLength = 1f;
+		/// <summary>The state entered again each time the object is activated, as Unity's default state.</summary>
+		public string defaultState;
 
 		public void AddEvent(string name, float delay, string method, object arg = null)
 		{
@@ -177,6 +179,12 @@ namespace UnityEngine
 			if (!EngineLoop.Animators.Contains(this)) EngineLoop.Animators.Add(this);
 		}
 		public void AddBehaviour(string name, StateMachineBehaviour behaviour) => _behaviours.Add((name, behaviour));
+
+		internal override void Wake()
+		{
+			base.Wake();
+			if (defaultState != null) Enter(defaultState);
+		}
 
 		private void Enter(string name)
 		{

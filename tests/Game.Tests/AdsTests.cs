@@ -25,6 +25,12 @@ public class AdsTests
 		Assert.Equal(1, Count(output, "AD_Save_Watched"));
 		// Play went on after resume: the hero met the next bullet.
 		Assert.Equal(3, Count(output, "Endless_Death_0"));
+
+		// The network drops during three videos, then stays on: a new save me loads its video again.
+		string[] dropped = round.Concat(new[] { "press save me", "network off", "wait 3", "network on", "press resume", "wait 12" }).ToArray();
+		string back = Host.Play(new[] { "press ok" }.Concat(Enumerable.Repeat(dropped, 3).SelectMany(r => r))
+			.Concat(round).Concat(new[] { "press save me", "wait 3", "show" }).ToArray());
+		Assert.Contains("PausePanel", back.Substring(back.LastIndexOf("> show")));
 	}
 
 	[Fact]
@@ -41,6 +47,12 @@ public class AdsTests
 		PlayerData save = SaveFile.Read(folder);
 		Assert.True(save.PlayerVotedInStore);
 		Assert.True(save.InterstitialAdsEnabled);
+
+		// "Later" on the second question starts the count again, and the save keeps it.
+		string later = SaveFile.Started(d => d.RateUsOverflowCounter = 39);
+		Host.Run(later, "press game modes", "wait 0.5", "press follow green", "wait 0.5",
+			"press level 1", "wait 0.5", "press start", "wait 6.5", "press no", "wait 0.5", "press no");
+		Assert.Equal(0, SaveFile.Read(later).RateUsOverflowCounter);
 	}
 
 	[Fact]

@@ -43,11 +43,11 @@ public class EndlessTests
 			"wait 0.6", "press play", "wait 0.5", "press start", "hold right", "wait 1", "show", "hold left", "wait 7", "show",
 			"hold right", "wait 1", "show", "hold left", "wait 3", "show", "wait 5", "show");
 		string[][] t = Texts(output);
-		Assert.Equal(new[] { "1", "LEVEL : 1" }, t[0].Take(2));
-		Assert.Equal(new[] { "107", "LEVEL : 2" }, t[1].Take(2));
+		Assert.Equal(new[] { "0", "LEVEL : 1" }, t[0].Take(2));
+		Assert.Equal(new[] { "106", "LEVEL : 2" }, t[1].Take(2));
 		// Back over the start line, then forward over it again: no lap, and no points twice.
-		Assert.Equal(new[] { "107", "LEVEL : 2" }, t[2].Take(2));
-		Assert.Equal(new[] { "138", "LEVEL : 2" }, t[3].Take(2));
+		Assert.Equal(new[] { "106", "LEVEL : 2" }, t[2].Take(2));
+		Assert.Equal(new[] { "137", "LEVEL : 2" }, t[3].Take(2));
 		Assert.Equal("LEVEL : 3", t[4][1]);
 	}
 

@@ -61,17 +61,20 @@ public class ModesTests
 			ModeRuns.Finish(d.StayInWhiteLevelsFinishedArray, 42);
 			ModeRuns.Finish(d.StayInGreenLevelsFinishedArray, 50);
 		});
-		// Moves planned to dodge the bullets while in the zone; the first white try leaves it.
+		// Moves planned to dodge the bullets while in the zone; the first white try leaves it, the second runs on
+		// after the win into the bullets that are still out, which no longer hit the hidden hero.
 		string output = Host.Run(folder, ModeRuns.Play("wait 0.5", "press game modes", "wait 0.5", "press stay in white", "wait 0.5",
 			"press LEVEL 43", "wait 0.5", "press start", ModeRuns.Moves("R30 S40"),
 			"press LEVEL 43", "wait 0.5", "press start",
-			ModeRuns.Moves("S18 R1 S1 L1 S47 L2 R1 L1 R2 S15 R1 L1 R2 S2 R1 S2 R2 S1 L6 S1 R1 L1 R1 L1 R1 S2 R1 S2 R1 S1 R1 L4 S13 R2 S1 L2 S46 L1 S2 R1 S7 S20"),
+			ModeRuns.Moves("S18 R1 S1 L1 S47 L2 R1 L1 R2 S15 R1 L1 R2 S2 R1 S2 R2 S1 L6 S1 R1 L1 R1 L1 R1 S2 R1 S2 R1 S1 R1 L4 S13 R2 S1 L2 S46 L1 S2 R1 S2 L10 S30"),
 			"show", "press back", "wait 0.5", "press back", "wait 0.5", "press follow green", "wait 0.5", "press LEVEL 51", "wait 0.5", "press start",
 			ModeRuns.Moves("R2 S1 R3 S3 L2 R1 S2 R5 S1 R4 L1 R4 S2 R3 L1 S1 R1 S1 R2 S18 L2 R7 L1 S1 R3 S1 L1 R8 S1 L1 R7 S1 L1 S1 R3 S1 L1 R1 L1 S1 L1 S2 L1 S5 R3 L1 S1 R1 L2 S3 L1 R4 S2 R1 S1 R6 S1 R6 S1 R7 S1 L1 S1 R2 L1 R1 L1 R1 L1 S1 L1 S1 L2 S3 L1 S1 R2 L1 S3 L1 R9 S1 R3 L1 S1 L1 R3 S1 R1 S20"),
 			"show", "press back", "wait 0.5", "show"));
 		string firstTry = output.Substring(0, output.LastIndexOf("> press LEVEL 43"));
 		Assert.Contains("DeathParticle", firstTry);
 		Assert.DoesNotContain("Confetti", firstTry);
+		string won = output.Substring(firstTry.Length);
+		Assert.DoesNotContain("DeathParticle", won.Substring(0, won.IndexOf("> show")));
 		string[] shows = output.Split("> show").Skip(1).ToArray();
 		Assert.Contains("panel: HATS", shows[0]);
 		Assert.Contains("panel: HATS", shows[1]);
@@ -87,6 +90,15 @@ public class ModesTests
 		save = SaveFile.Read(folder);
 		Assert.All(save.AvoidRedLevelsFinishedArray, Assert.True);
 		Assert.True(save.Hats[3]);
+
+		// After a lost green level and a paused practice run the hidden zone has turned, yet white level 1
+		// starts in its zone: running out of it ends the run within a second.
+		output = Host.Play("press ok", "wait 1", "press game modes", "wait 0.5", "press follow green", "wait 0.5", "press LEVEL 1",
+			"wait 0.5", "press start", "hold left", "wait 2", "release", "wait 6", "press back", "wait 0.5", "press practice", "wait 0.5",
+			"press LEVEL 1", "wait 0.5", "press start", "hold right", "wait 1", "press pause", "wait 0.5", "press resume", "wait 13",
+			"release", "wait 1.5", "press back", "wait 0.5", "press stay in white", "wait 0.5", "press LEVEL 1", "wait 0.5", "press start",
+			"hold right", "wait 1");
+		Assert.Contains("DeathParticle", output.Substring(output.LastIndexOf("> press stay in white")));
 	}
 
 	[Fact]

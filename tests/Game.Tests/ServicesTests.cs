@@ -58,7 +58,7 @@ public class ServicesTests
 		Assert.Equal(new[]
 		{
 			"[analytics] Practice_Start_0 value=1", "[analytics] Practice_Finished_0 value=1",
-			"[analytics] Tutorial_Finished value=1",
+			"[analytics] Tutorial_Start value=1", "[analytics] Tutorial_Finished value=1",
 			"[analytics] Endless_Death_1 value=1", "[analytics] Endless_Death_Pattern_1 value=1",
 			"[analytics] AD_Save_Started value=1", "[analytics] AD_Save_Watched value=1",
 		}, events);

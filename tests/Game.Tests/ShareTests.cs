@@ -7,7 +7,7 @@ public class ShareTests
 	public void ShareSendsTheTextForWhatTheEndPanelShows()
 	{
 		string output = Host.Play("press ok", "wait 1",
-			// A run that ends in a new best of 77: the hero runs 5 s, stops and is hit.
+			// A run that ends in a new best of 76: the hero runs 5 s, stops and is hit.
 			"press play", "wait 1", "press start", "hold right", "wait 5", "release", "wait 5", "press no thanks", "wait 2",
 			"press share", "wait 0.5", "press share", "press back", "wait 0.5",
 			// A lower score, shared while the end panel shows it, then while it shows the best.
@@ -16,8 +16,8 @@ public class ShareTests
 			"press share", "wait 0.5", "press share");
 		string[] shares = System.Array.FindAll(output.Replace("\r", "").Split('\n'), l => l.StartsWith("[share]"));
 		Assert.Equal(3, shares.Length);
-		Assert.StartsWith("[share] I just made my new best score - 77 ", shares[0]);
-		Assert.StartsWith("[share] I just scored 1 points - beat this!", shares[1]);
-		Assert.StartsWith("[share] My best score is 77! Try to beat me!", shares[2]);
+		Assert.StartsWith("[share] I just made my new best score - 76 ", shares[0]);
+		Assert.StartsWith("[share] I just scored 0 points - beat this!", shares[1]);
+		Assert.StartsWith("[share] My best score is 76! Try to beat me!", shares[2]);
 	}
 }

@@ -14,6 +14,7 @@ namespace GoogleMobileAds.Api
 
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<EventArgs> OnAdClosed;
 
 		public InterstitialAd(string adUnitId) { }
 
@@ -47,6 +48,10 @@ namespace GoogleMobileAds.Api
 		{
 			Debug.Log("[ads] interstitial shown");
 			_loaded = false;
+			AdsStandInRunner.Later(() =>
+			{
+				if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+			});
 		}
 	}
 }
