@@ -83,7 +83,7 @@ public class ModesTests
 		Assert.All(save.StayInWhiteLevelsFinishedArray, Assert.True);
 		Assert.All(save.StayInGreenLevelsFinishedArray, Assert.True);
 		Assert.True(save.Hats[4] && save.Hats[5]);
-		// The red zone's start turns on each activation, so the last red level plays in a host of its own.
+		// The last red level plays in a host of its own: its moves are planned from a fresh start.
 		output = Host.Run(folder, ModeRuns.Play("wait 0.5", "press game modes", "wait 0.5", "press avoid red", "wait 0.5",
 			"press LEVEL 46", "wait 0.5", "press start", ModeRuns.Moves("R15 L1 R13 S4 R10 L1 R9 L1 R5 S1 R8 S1 R8 S3 R16 S4 R12 S3 R14 S2 R3 S2 R10 S3 R13 L1 R15 S4 R23 S30"), "show"));
 		Assert.Contains("panel: HATS", output);
