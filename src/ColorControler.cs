@@ -66,9 +66,9 @@ public class ColorControler : MonoBehaviourSingleton<ColorControler>
                 _spiralChange = true;
             }
             
+            StartCoroutine(ChangeBackgroundColorCoroutine(prevColor, currColor));
             // Wrapping uses PlaneColor.Length, so every colour and gradient array must be at least
             // that long.
-            StartCoroutine(ChangeBackgroundColorCoroutine(prevColor, currColor));
             if ((prevColor = prevColor + 1) == PlaneColor.Length) prevColor = 0;
             if ((currColor = currColor + 1) == PlaneColor.Length) currColor = 0;
         }
