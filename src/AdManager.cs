@@ -109,7 +109,7 @@ public class AdManager : MonoBehaviourSingleton<AdManager>
 	public void ResetVideoAdRetries()
 	{
 		_retriesVideoAd = 0;
-		if (!_adRewardedLoading && _adRewardedBeingWatched && !_adRewardedLoaded)
+		if (!_adRewardedLoading && !_adRewardedBeingWatched && !_adRewardedLoaded)
 		{
 			RequestVideoAd();
 		}
@@ -131,6 +131,7 @@ public class AdManager : MonoBehaviourSingleton<AdManager>
 				{
 					_bannerView.OnAdLoaded -= HandleBannerLoaded;
 					_bannerView.OnAdFailedToLoad -= HandleBannerFailedToLoad;
+					_bannerView.Destroy();
 					_bannerView = null;
 				}
 
@@ -151,8 +152,10 @@ public class AdManager : MonoBehaviourSingleton<AdManager>
 	{
 		if (DataController.Instance.GetInterstitialAdsEnabled() && !_bNoAds && _interstitialAdsActivated)
 		{
-			if (!_adInterstitialLoaded || !_adInterstitialLoading)
+			if (!_adInterstitialLoaded && !_adInterstitialLoading)
 			{
+				if (_interstitial != null)
+					_interstitial.Destroy();
 				_interstitial = new InterstitialAd(ID_INTERSTITIAL_AD);
 				_interstitial.OnAdLoaded += HandleInterstitialAdLoaded;
 				_interstitial.OnAdFailedToLoad += HandleInterstitialAdFailedToLoad;

@@ -881,19 +881,19 @@ public class DataController : MonoBehaviourSingleton<DataController>
 
                 _highScore = data.HighScore;
 
-                // Copies use the in-memory lengths. The saved arrays must be at least that long;
-                // shorter ones throw IndexOutOfRangeException, which leads to a reset below.
-                for (int i = 0; i < _freeGiftTime.Length; i++)
+                // Copies stop at the shorter of the two lengths: a save from before an update that
+                // added levels or hats keeps its values, and the new slots keep their defaults.
+                for (int i = 0; i < _freeGiftTime.Length && i < data.FreeGiftTime.Length; i++)
                 {
                     _freeGiftTime[i] = data.FreeGiftTime[i];
                 }
 
-                for (int i = 0; i < _lastVisit.Length; i++)
+                for (int i = 0; i < _lastVisit.Length && i < data.LastVisit.Length; i++)
                 {
                         _lastVisit[i] = data.LastVisit[i];
                 }
 
-                for (int i = 0; i < _firstVisit.Length; i++)
+                for (int i = 0; i < _firstVisit.Length && i < data.FirstVisit.Length; i++)
                 {
                         _firstVisit[i] = data.FirstVisit[i];
                 }
@@ -902,31 +902,31 @@ public class DataController : MonoBehaviourSingleton<DataController>
                 _todayPatterForChallenge = data.TodayPatterForChallenge;
                 _IsChallengeCompletedToday = data.IsChallengeCompletedToday;
 
-                for (int i = 0; i < _practiceLevelsFinishedArray.Length; i++)
+                for (int i = 0; i < _practiceLevelsFinishedArray.Length && i < data.PracticeLevelsFinishedArray.Length; i++)
                 {
                     _practiceLevelsFinishedArray[i] = data.PracticeLevelsFinishedArray[i];
                 }
 
-                for (int i = 0; i < _avoidRedLevelsFinishedArray.Length; i++)
+                for (int i = 0; i < _avoidRedLevelsFinishedArray.Length && i < data.AvoidRedLevelsFinishedArray.Length; i++)
                 {
                     _avoidRedLevelsFinishedArray[i] = data.AvoidRedLevelsFinishedArray[i];
                 }
 
-                for (int i = 0; i < _stayInWhiteLevelsFinishedArray.Length; i++)
+                for (int i = 0; i < _stayInWhiteLevelsFinishedArray.Length && i < data.StayInWhiteLevelsFinishedArray.Length; i++)
                 {
                     _stayInWhiteLevelsFinishedArray[i] = data.StayInWhiteLevelsFinishedArray[i];
                 }
 
-                for (int i = 0; i < _stayInGreenLevelsFinishedArray.Length; i++)
+                for (int i = 0; i < _stayInGreenLevelsFinishedArray.Length && i < data.StayInGreenLevelsFinishedArray.Length; i++)
                 {
                     _stayInGreenLevelsFinishedArray[i] = data.StayInGreenLevelsFinishedArray[i];
                 }
-                for (int i = 0; i < _hatsHaved.Length; i++)
+                for (int i = 0; i < _hatsHaved.Length && i < data.Hats.Length; i++)
                 {
                     _hatsHaved[i] = data.Hats[i];
                 }
 
-                for (int i = 0; i < _hatsPrices.Length; i++)
+                for (int i = 0; i < _hatsPrices.Length && i < data.HatsPrices.Length; i++)
                 {
                     _hatsPrices[i] = data.HatsPrices[i];
                 }

@@ -266,7 +266,7 @@ public class DiamondController : MonoBehaviourSingleton<DiamondController>
     public IEnumerator AnimateDiamondsInGiftPanel(int rngDiamonds) {
         yield return new WaitForSeconds(1f);
         int countOfDiamonds = GetDiamondCount();
-        for(int i = 1; i < _diamondsInGift.Length; i++) {
+        for(int i = 0; i < _diamondsInGift.Length; i++) {
             _diamondsInGift[i].transform.localPosition = Vector3.zero;
             _diamondsInGift[i].transform.localRotation = Quaternion.identity;
             _diamondsInGift[i].SetActive(true);

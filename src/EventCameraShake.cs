@@ -28,6 +28,13 @@ public class EventCameraShake : MonoBehaviour
         foreach (GameObject go in _MovableGOArraySmall) _restPositions[go] = go.transform.position;
         foreach (GameObject go in _MovableGOArrayBig) _restPositions[go] = go.transform.position;
     }
+
+    private void OnDestroy()
+    {
+        EventManager.LvlUpEvent -= Evt_CameraShake;
+        EventManager.WildSkullAppearedEvent -= Evt_CameraShakeBig;
+        EventManager.PlayerIsDeadEvent -= Evt_CameraShakeBig;
+    }
     /// <summary>
     /// Index 0 of both arrays holds the small shake settings and index 1 the big one, so each array
     /// needs at least two entries.

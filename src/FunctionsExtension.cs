@@ -269,7 +269,7 @@ public static class FunctionsExtension
         for (int i = times; i > 0; i--)
         {
             yield return new WaitForFixedUpdate();
-            c.a = (i + 1) * alphaChange;
+            c.a = (i - 1) * alphaChange;
             target.color = c;
         }
 

@@ -42,6 +42,10 @@ public class GameModesAnimations : MonoBehaviour {
 			+ GameStateManager.Instance.GetLvlsCountInGameMode(PLAY_MODE.stay_in_white)
 			+ GameStateManager.Instance.GetLvlsCountInGameMode(PLAY_MODE.stay_in_green);
     }
+	void OnDestroy()
+	{
+		EventManager.ShowGameModesPanelEvent -= Init;
+	}
 	void ChangeTotal()
 	{
 		currFinishedLvls = DataController.Instance.GetAcquiredFinishedGameModeLevelsAmount(PLAY_MODE.practice)

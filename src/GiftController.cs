@@ -304,7 +304,7 @@ public class GiftController : MonoBehaviourSingleton<GiftController>
 		_Gift.GetComponent<Animator>().SetBool("clicked", true); //start opening animation for gift
 		// Timings are taken from the length of the clip currently playing on layer 0 right after
 		// the bool is set.
-		StartCoroutine(ShowGotedDiamondsFromGift(_Gift.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0).Length));
+		StartCoroutine(ShowGotedDiamondsFromGift(_Gift.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.length));
 		_GiftButton.SetActive(false);
 
 		if (_giftType == GIFT.free)

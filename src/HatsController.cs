@@ -173,15 +173,18 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 		if (hatChosen < GetHatsCount())
 		{ //just in case someone put too big number for hat choose
 			if (hatChosen == 0)
-			{ //if it's without hat, then destroy both hat in game and in shop
+			{ //if it's without hat, then destroy the hats in game and in shop
 				if (_ChangeAlsowInGameHat)
 				{
 					if (_skullHat != null)
 					{
 						GameObject.Destroy(_skullHat);
 					}
+					if (_animatingSkullHat != null)
+						GameObject.Destroy(_animatingSkullHat);
 					_hatSelected = 0;
 					MonoBehaviourSingleton<DataController>.Instance.SetCurrentHat(0);
+					MonoBehaviourSingleton<DiamondController>.Instance.DeactivateDoubleDiamonds();
 				}
 				else if (_skullShopHat != null)
 					GameObject.Destroy(_skullShopHat);

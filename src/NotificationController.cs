@@ -42,10 +42,10 @@ public class NotificationController : MonoBehaviourSingleton<NotificationControl
 			// gift is ready.
 			_notifySendTime += new TimeSpan(0, GiftController.Instance.FreeGiftTimeBetweenInMinutes + 1, 0);
 
-			// A ready time before 9:00 is moved to the next 11:00.
+			// A ready time before 9:00 is moved to the next 11:00 after it.
 			if (_notifySendTime.Hour > 23 || _notifySendTime.Hour < 9)
 			{
-				RetentionNotification(11, NOTIFICATION_TYPE.GIFT);
+				RetentionNotification(11, NOTIFICATION_TYPE.GIFT, _notifySendTime);
 			}
 			else
 			{
@@ -96,12 +96,14 @@ public class NotificationController : MonoBehaviourSingleton<NotificationControl
         AppExitNotifications();
     }
 
-	public void RetentionNotification(int hour, NOTIFICATION_TYPE notificationType)
+	public void RetentionNotification(int hour, NOTIFICATION_TYPE notificationType, DateTime? after = null)
 	{
         DateTime now = System.DateTime.Now;
-        // Finds the next time the clock reads hour:00. Example: hour 13 at 14:30 gives tomorrow
-        // 13:00, so t is 81000 s. At 12:59 it gives today 13:00.
-        DateTime date = now.Date.AddHours(hour).AddDays(now.Hour >= hour ? 1 : 0);
+        // Finds the next time the clock reads hour:00 after the given time, or after now when none
+        // is given or it has passed. Example: hour 13 at 14:30 gives tomorrow 13:00, so t is
+        // 81000 s. At 12:59 it gives today 13:00.
+        DateTime from = after > now ? after.Value : now;
+        DateTime date = from.Date.AddHours(hour).AddDays(from.Hour >= hour ? 1 : 0);
         long t = (long)(date - now).TotalSeconds;
 		// Gift and daily reminders use separate ids. Both gift paths share the same id.
 		if (notificationType == NOTIFICATION_TYPE.GIFT)

@@ -41,6 +41,18 @@ public class Orbiting : MonoBehaviour
         EventManager.EndlessStartEvent += UnPause;
     }
 
+    private void OnDestroy()
+    {
+        EventManager.WhileAfterPlayersDeadEvent -= DisableRotationAfterPlayerDead;
+        EventManager.PauseEvent -= PauseGame;
+        EventManager.UnPauseEvent -= UnPause;
+        EventManager.PracticeStartEvent -= UnPause;
+        EventManager.AvoidRedStartEvent -= UnPause;
+        EventManager.StayInWhiteStartEvent -= UnPause;
+        EventManager.StayInGreenStartEvent -= UnPause;
+        EventManager.EndlessStartEvent -= UnPause;
+    }
+
     private void FixedUpdate()
     {
         if(!_isPaused)

@@ -50,7 +50,7 @@ public class Player : MonoBehaviourSingleton<Player>
     /// Alternative controls swap the meaning of the two buttons; setting it also picks the matching
     /// default direction.
     /// </summary>
-    public bool IsAlternativeControls { get { return _isAlternativeControls; } set { _isAlternativeControls = value; if (value) _playerDir = PlayerDirection.FORWARD; else _playerDir = PlayerDirection.BACKWARD; } }
+    public bool IsAlternativeControls { get { return _isAlternativeControls; } set { _isAlternativeControls = value; if (value) _playerDir = PlayerDirection.BACKWARD; else _playerDir = PlayerDirection.FORWARD; } }
     public bool IsPlayerAlive { get { return _imAlive; } }
     public bool DoPlayerStartPlay { get { return _doPlayerStartPlay; } }
     /// <summary>

@@ -125,6 +125,7 @@ public class RespawnController :  MonoBehaviourSingleton<RespawnController>
         // Restarts the wave from zero as soon as the fly-in skull lands, so firing starts without
         // a leftover delay.
         _timerToNextShot = 0;
+        _currentBulletCount = 0;
     }
 
     void Reset()
@@ -489,6 +490,10 @@ public class RespawnController :  MonoBehaviourSingleton<RespawnController>
     /// </summary>
     IEnumerator HideBulletsCoroutine(float timeDelay,int TimeMultiply)
     {
+        if (timeDelay != 0)
+        {
+            yield return new WaitForSeconds(timeDelay);
+        }
         List<BulletController> tmpList = new List<BulletController>();
         for(int i=0;i<listOfAllBullets.Length;i++)
         {

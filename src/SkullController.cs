@@ -65,6 +65,33 @@ public class SkullController :  MonoBehaviourSingleton<SkullController>
         EventManager.Instance.ClassWasInitialized(this.name);
     }
 
+    private void OnDestroy()
+    {
+        EventManager.ShotMainEvent -= PlayShot;
+        EventManager.LvlUpEvent -= LvlUpSkull;
+        EventManager.PlayerIsDeadEvent -= PlayerIsDead;
+        EventManager.PlayerIsSavedEvent -= PlayerIsSaved;
+        EventManager.WhileAfterPlayersDeadEvent -= WhileAfterPlayerIsDead;
+        EventManager.EndlessStartEvent -= ActivateShowSkullAnim;
+        EventManager.ChallengeReadyToStartEvent -= ShowSkull;
+        EventManager.PracticeReadyToStartEvent -= ShowSkullMission;
+        EventManager.AvoidRedReadyToStartEvent -= ShowSkullMission;
+        EventManager.StayInWhiteReadyToStartEvent -= ShowSkullMission;
+        EventManager.StayInGreenReadyToStartEvent -= ShowSkullMission;
+        EventManager.PlayerWonPracticeLevelEvent -= WhileAfterPlayerIsDead;
+        EventManager.PlayerWonAvoidRedLevelEvent -= WhileAfterPlayerIsDead;
+        EventManager.PlayerWonStayInWhiteLevelEvent -= WhileAfterPlayerIsDead;
+        EventManager.PlayerWonStayInGreenLevelEvent -= WhileAfterPlayerIsDead;
+        EventManager.PlayerWonChallengeEvent -= WhileAfterPlayerIsDead;
+        EventManager.PlayerIsBoostedEvent -= ActivateShowSkullAnim;
+        EventManager.WildSkullAppearedEvent -= SkullEndFlyAnimation;
+        EventManager.PlayerWonChallengeEvent -= EventManager_PlayerWonEvent;
+        EventManager.PlayerWonPracticeLevelEvent -= EventManager_PlayerWonEvent;
+        EventManager.PlayerWonAvoidRedLevelEvent -= EventManager_PlayerWonEvent;
+        EventManager.PlayerWonStayInWhiteLevelEvent -= EventManager_PlayerWonEvent;
+        EventManager.PlayerWonStayInGreenLevelEvent -= EventManager_PlayerWonEvent;
+    }
+
     void EventManager_PlayerWonEvent()
     {
         // Assumes at least two look-at scripts are assigned in the inspector.

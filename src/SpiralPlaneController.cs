@@ -52,7 +52,7 @@ public class SpiralPlaneController : MonoBehaviourSingleton<SpiralPlaneControlle
         EventManager.LvlUpEvent += EventManager_ChangeSpiral;
         EventManager.WhileAfterPlayersDeadEvent += EventManager_ChangeSpiral;
 
-        _spiralType = Random.Range(0, 6);
+        _spiralType = Random.Range(0, NUMBER_OF_SPIRAL_PATTERNS);
         _spiralMaterialShader.SetInt("_SpiralType", _spiralType);
     }
 
@@ -92,6 +92,7 @@ public class SpiralPlaneController : MonoBehaviourSingleton<SpiralPlaneControlle
                     _spiralType = 0;
                 }
                 _spiralChangeCounter = 0;
+                _spiralMaterialShader.SetInt("_SpiralType", _spiralType);
             }
         }
     }

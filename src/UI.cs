@@ -400,7 +400,6 @@ public class UI : MonoBehaviourSingleton<UI>
         }
 
         // When the target is the game modes panel, ShowGameModesPanel fires here.
-        // Evt_ShowGameModesPanel fires it a second time.
         if (_gameModesPanel == panelToShow)
         {
             MonoBehaviourSingleton<EventManager>.Instance.ShowGameModesPanel();
@@ -605,7 +604,6 @@ public class UI : MonoBehaviourSingleton<UI>
     public void Evt_ShowGameModesPanel()
     {
         ShowPanel(_gameModesPanel);
-        MonoBehaviourSingleton<EventManager>.Instance.ShowGameModesPanel();
     }
 
     public void Evt_ShowChallengeModePanel()

@@ -77,4 +77,23 @@ public class SaveFileTests
 		Assert.False(saved.WasResetOnce);
 		Assert.Equal(66, saved.Hats.Length);
 	}
+
+	[Fact]
+	public void ASaveFromBeforeAnUpdateThatAddedHatsKeepsItsHatsAndDiamonds()
+	{
+		string folder = SaveFile.Started(data =>
+		{
+			data.Hats = new bool[63];
+			data.Hats[1] = true;
+			data.CurrentHat = 1;
+			data.HatsPrices = new string[63];
+			data.DiamondAmount = 500;
+		});
+		Host.Run(folder, "show");
+		PlayerData saved = SaveFile.Read(folder);
+		Assert.True(saved.Hats[1]);
+		Assert.Equal(1, saved.CurrentHat);
+		Assert.Equal(500, saved.DiamondAmount);
+		Assert.Equal(66, saved.Hats.Length);
+	}
 }

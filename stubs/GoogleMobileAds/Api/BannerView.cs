@@ -43,5 +43,10 @@ namespace GoogleMobileAds.Api
 		public void Hide()
 		{
 		}
+
+		/// <summary>The stand-in holds no native view, so there is nothing to free.</summary>
+		public void Destroy()
+		{
+		}
 	}
 }

@@ -53,5 +53,10 @@ namespace GoogleMobileAds.Api
 				if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
 			});
 		}
+
+		/// <summary>The stand-in holds no native ad, so there is nothing to free.</summary>
+		public void Destroy()
+		{
+		}
 	}
 }
