@@ -18,7 +18,7 @@ public class AreaController : MonoBehaviourSingleton<AreaController>
     bool _isPaused;
 
     float timer;
-    float timerTreshold = 3f;
+    float timerThreshold = 3f;
 
     public bool Pause { get { return _isPaused; } set { _isPaused = value; } }
 
@@ -65,7 +65,7 @@ public class AreaController : MonoBehaviourSingleton<AreaController>
             {
                 timer += Time.deltaTime;
 
-                if (timer > timerTreshold)
+                if (timer > timerThreshold)
                 {
                     _isRotating = !_isRotating;
                     timer = 0f;
@@ -74,7 +74,7 @@ public class AreaController : MonoBehaviourSingleton<AreaController>
         }
     }
 
-    void ModeWithAreaReadyToStart(int a)
+    void ModeWithAreaReadyToStart(int lvl)
     {
         ActivateChallengeArea();
     }
@@ -196,29 +196,29 @@ public class AreaController : MonoBehaviourSingleton<AreaController>
         {
             case (int)RotatingType.NONE:
                 _speed = 0;
-                timerTreshold = 1f;
+                timerThreshold = 1f;
                 break;
 
             case (int)RotatingType.SLOW:
                 _speed = 40;
-                timerTreshold = 3f;
+                timerThreshold = 3f;
                 break;
             case (int)RotatingType.NORMAL:
                 _speed = 30;
-                timerTreshold = 1f;
+                timerThreshold = 1f;
                 break;
             case (int)RotatingType.FAST:
                 _speed = 50;
-                timerTreshold = 1f;
+                timerThreshold = 1f;
                 break;
             case (int)RotatingType.REALLY_FAST:
                 _speed = 90;
-                timerTreshold = 1f;
+                timerThreshold = 1f;
                 break;
 
             default:
                 _speed = 40;
-                timerTreshold = 1f;
+                timerThreshold = 1f;
                 break;
         }
     }

@@ -17,7 +17,7 @@ public class ChallengeController : MonoBehaviourSingleton<ChallengeController> {
     [SerializeField]
     private GameObject _DailyRewardIcon;
     private string[] _descriptionsToDaily = new string[6];
-    private DateTime _LastVist;
+    private DateTime _lastVisit;
     private const int certainHour = 13;
     private DateTime _day;
     private DateTime _date;
@@ -28,10 +28,10 @@ public class ChallengeController : MonoBehaviourSingleton<ChallengeController> {
     private DateTime now;
     private DateTime today;
     private DateTime nextDayOnCertainHour;
-    private string tmpHour;
-    private string tmpMin;
-    private string tmpSec;
-    private int tmpDay;
+    private string hourText;
+    private string minutePad;
+    private string secondPad;
+    private int extraHours;
     private CHALLENGE _challenge;
     private float _dailyTmpTimer = 60;
     /// <summary>
@@ -45,21 +45,21 @@ public class ChallengeController : MonoBehaviourSingleton<ChallengeController> {
             // After the reset to 0, it refreshes again once a second has built up.
             if(_dailyTmpTimer % 59 >= 1) {
                 _dailyTmpTimer = 0;
-                tmpMin = string.Empty;
-                tmpSec = string.Empty;
+                minutePad = string.Empty;
+                secondPad = string.Empty;
                 now = DateTime.Now;
                 today = now.Date;
                 // Rollover target: today at 13:00, or tomorrow at 13:00 once 13:00 has been
                 // reached.
                 nextDayOnCertainHour = today.AddHours(certainHour).AddDays(now.Hour >= certainHour ? 1 : 0);
-                tmpDay = nextDayOnCertainHour.Day != now.Day ? 24 : 0;
+                extraHours = nextDayOnCertainHour.Day != now.Day ? 24 : 0;
                 // Hours left = 13 - hour - 1, plus 24 when the target is tomorrow. At 10:15:30
                 // this gives "2:44:29", and at 14:00:05 it gives "22:59:54". In the last hour
                 // before the target the hour part is dropped, giving for example "44:29".
-                tmpHour = (certainHour - now.Hour - 1 + tmpDay) == 0 ? string.Empty : (certainHour - now.Hour - 1 + tmpDay).ToString() + ":";
-                tmpMin = (59 - now.Minute) < 10 ? "0" : tmpMin;
-                tmpSec = (59 - now.Second) < 10 ? "0" : tmpSec;
-                _DailyChallengeTimer.text = tmpHour + tmpMin + (59 - now.Minute).ToString() + ":" + tmpSec + (59 - now.Second).ToString();
+                hourText = (certainHour - now.Hour - 1 + extraHours) == 0 ? string.Empty : (certainHour - now.Hour - 1 + extraHours).ToString() + ":";
+                minutePad = (59 - now.Minute) < 10 ? "0" : minutePad;
+                secondPad = (59 - now.Second) < 10 ? "0" : secondPad;
+                _DailyChallengeTimer.text = hourText + minutePad + (59 - now.Minute).ToString() + ":" + secondPad + (59 - now.Second).ToString();
                 // In roughly the first nine seconds of every hour the challenge state is
                 // re-evaluated, so the 13:00 rollover is picked up while the panel stays open.
                 if(now.Minute == 0 && 59 - now.Second > 50) {
@@ -97,23 +97,23 @@ public class ChallengeController : MonoBehaviourSingleton<ChallengeController> {
             // With no stored first visit, the last visit is treated as one day ago, so the
             // rollover deadline has already passed for most times of day and a challenge gets
             // picked.
-            _LastVist = DateTime.Now - new TimeSpan(1, 0, 0, 0);
-            MonoBehaviourSingleton<DataController>.Instance.SetFirstVisit(_LastVist.Year, _LastVist.Month, _LastVist.Day);
+            _lastVisit = DateTime.Now - new TimeSpan(1, 0, 0, 0);
+            MonoBehaviourSingleton<DataController>.Instance.SetFirstVisit(_lastVisit.Year, _lastVisit.Month, _lastVisit.Day);
             _FirstOpen = true;
         } else {
-            _LastVist = MonoBehaviourSingleton<DataController>.Instance.GetLastVisit();
+            _lastVisit = MonoBehaviourSingleton<DataController>.Instance.GetLastVisit();
             _FirstOpen = false;
         }
-        _day = _LastVist;
-        _date = _LastVist.Date;
+        _day = _lastVisit;
+        _date = _lastVisit.Date;
         _nextDayOnCertainHour = _date.AddHours(certainHour).AddDays(_day.Hour >= certainHour ? 1 : 0);
         if(DateTime.Now >= _nextDayOnCertainHour) {
             RandomizeNewTask();
             // The last visit is saved only on rollover, which keeps the deadline fixed until the
             // next pick.
-            _LastVist = DateTime.Now; 
+            _lastVisit = DateTime.Now; 
             _DailyRewardIcon.SetActive(true);
-            MonoBehaviourSingleton<DataController>.Instance.SetLastVisit(_LastVist);
+            MonoBehaviourSingleton<DataController>.Instance.SetLastVisit(_lastVisit);
         } else {
             ChangeStripeIfPlayerCompletedDaily(MonoBehaviourSingleton<DataController>.Instance.GetIsChallengeCompletedToday());
             SetDescription(MonoBehaviourSingleton<DataController>.Instance.GetTodayChallenge());
@@ -123,7 +123,7 @@ public class ChallengeController : MonoBehaviourSingleton<ChallengeController> {
         // The reward is granted only on the first win of the day. Later wins just run the
         // end-of-round sequence and confetti.
         if(!MonoBehaviourSingleton<DataController>.Instance.GetIsChallengeCompletedToday()) {
-            MonoBehaviourSingleton<DataController>.Instance.SetIsChallengeComplited(true);
+            MonoBehaviourSingleton<DataController>.Instance.SetIsChallengeCompleted(true);
             PlayerCompletedDaily();
         } else {
             MonoBehaviourSingleton<EventManager>.Instance.WhileAfterPlayersDead_HideElements();
@@ -144,9 +144,9 @@ public class ChallengeController : MonoBehaviourSingleton<ChallengeController> {
     private void GetRewardForChallenge() {
         double challengeInDays;
         // The stored first visit is read back as year, month and day, using indexes 0, 1 and 2.
-        DateTime _challenge = new DateTime(MonoBehaviourSingleton<DataController>.Instance.GetFirstVisit(0), MonoBehaviourSingleton<DataController>.Instance.GetFirstVisit(1), MonoBehaviourSingleton<DataController>.Instance.GetFirstVisit(2));
-        DateTime _today = DateTime.Now.AddDays(1);
-        challengeInDays = (_today - _challenge).TotalDays;
+        DateTime firstVisit = new DateTime(MonoBehaviourSingleton<DataController>.Instance.GetFirstVisit(0), MonoBehaviourSingleton<DataController>.Instance.GetFirstVisit(1), MonoBehaviourSingleton<DataController>.Instance.GetFirstVisit(2));
+        DateTime tomorrow = DateTime.Now.AddDays(1);
+        challengeInDays = (tomorrow - firstVisit).TotalDays;
         if(challengeInDays % 7 == 0) {
             MonoBehaviourSingleton<EventManager>.Instance.ShowGiftPanel(GIFT.challenge);
         } else {
@@ -167,7 +167,7 @@ public class ChallengeController : MonoBehaviourSingleton<ChallengeController> {
     /// </summary>
     private void RandomizeNewTask() {
         ChangeStripeIfPlayerCompletedDaily(false);
-        MonoBehaviourSingleton<DataController>.Instance.SetIsChallengeComplited(false);
+        MonoBehaviourSingleton<DataController>.Instance.SetIsChallengeCompleted(false);
         // Random.Range with ints excludes the upper bound, so rng is 1, 2 or 3.
         int rng = UnityEngine.Random.Range(1, 4);
         MonoBehaviourSingleton<DataController>.Instance.SetTodayChallenge(rng);

@@ -39,7 +39,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
 
     private bool _isGameWasStarted;
 
-    private int _getGiftCounter;
+    private int _giftCounter;
 
     private bool _wasAskingAboutNotify;
     private bool _playerWantNotify;
@@ -68,7 +68,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
 
     private bool _IsChallengeCompletedToday;
     private int _todayChallenge;
-    private int _todayPatterForChallenge;
+    private int _todayPatternForChallenge;
 
     private bool _wasResetOnce;
 
@@ -224,7 +224,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
 
     public void SetTodayPatternForChallenge(int _whatPattern)
     {
-        _todayPatterForChallenge = _whatPattern;
+        _todayPatternForChallenge = _whatPattern;
         SaveData();
     }
 
@@ -234,9 +234,9 @@ public class DataController : MonoBehaviourSingleton<DataController>
         SaveData();
     }
 
-    public void SetIsChallengeComplited(bool _isComplited)
+    public void SetIsChallengeCompleted(bool isCompleted)
     {
-        _IsChallengeCompletedToday = _isComplited;
+        _IsChallengeCompletedToday = isCompleted;
         SaveData();
     }
 
@@ -404,7 +404,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
 
     #region Getters
 
-    public bool GetWass100diamondsPopapWasShown()
+    public bool GetWas100diamondsPopapWasShown()
     {
         return _was100diamondsPopapWasShown;
     }
@@ -447,7 +447,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
 
     public void IncrementGiftCounter()
     {
-        _getGiftCounter++;
+        _giftCounter++;
         SaveData();
     }
 
@@ -499,7 +499,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
 
     public int GetGiftCounter()
     {
-        return _getGiftCounter;
+        return _giftCounter;
     }
 
     public string GetHatPrice(int nr)
@@ -587,9 +587,9 @@ public class DataController : MonoBehaviourSingleton<DataController>
         return _IsChallengeCompletedToday;
     }
 
-    public int GetTodayPatterForChallenge()
+    public int GetTodayPatternForChallenge()
     {
-        return _todayPatterForChallenge;
+        return _todayPatternForChallenge;
     }
 
     public int GetUpdateCounter()
@@ -742,7 +742,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
 
         data.IsGameWasStarted = _isGameWasStarted;
 
-        data.GiftCounter = _getGiftCounter;
+        data.GiftCounter = _giftCounter;
 
         data.WasAskingAboutNotify = _wasAskingAboutNotify;
         data.PlayerWantNotify = _playerWantNotify;
@@ -776,7 +776,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
         }
 
         data.TodayChallenge = _todayChallenge;
-        data.TodayPatterForChallenge = _todayPatterForChallenge;
+        data.TodayPatterForChallenge = _todayPatternForChallenge;
         data.IsChallengeCompletedToday = _IsChallengeCompletedToday;
 
         // The saved level arrays take their sizes from the current level counts. The in-memory
@@ -863,7 +863,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
 
                 _isPricesWasLoad = data.IsPricesWasLoad;
 
-                _getGiftCounter = data.GiftCounter;
+                _giftCounter = data.GiftCounter;
 
                 _diamondAmount = data.DiamondAmount;
                 _isGameWasStarted = data.IsGameWasStarted;
@@ -899,7 +899,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
                 }
 
                 _todayChallenge = data.TodayChallenge;
-                _todayPatterForChallenge = data.TodayPatterForChallenge;
+                _todayPatternForChallenge = data.TodayPatterForChallenge;
                 _IsChallengeCompletedToday = data.IsChallengeCompletedToday;
 
                 for (int i = 0; i < _practiceLevelsFinishedArray.Length && i < data.PracticeLevelsFinishedArray.Length; i++)
@@ -984,7 +984,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
 
             _isGameWasStarted = false;
 
-            _getGiftCounter = 0;
+            _giftCounter = 0;
 
             _currentHat = 0;
 
@@ -1021,7 +1021,7 @@ public class DataController : MonoBehaviourSingleton<DataController>
                 _firstVisit[i] = 0;
         }
 
-        _todayPatterForChallenge = 0;
+        _todayPatternForChallenge = 0;
         _IsChallengeCompletedToday = false;
         _todayChallenge = 0;
 

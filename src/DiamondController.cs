@@ -34,7 +34,7 @@ public class DiamondController : MonoBehaviourSingleton<DiamondController>
     private int _diamondCounter;
     private int _nrOfCurrentDiamond;
     private bool _isDoubleDiamonds;
-    private bool _isDiamondsFormGiftAnimating;
+    private bool _isCounterIconPulsing;
     private Vector3 _endPosition;
     float timeToTravel = 0.8f;
     private void Start() {
@@ -102,7 +102,7 @@ public class DiamondController : MonoBehaviourSingleton<DiamondController>
         }
         _countOfDiamonds = 0;
     }
-    private void ActivateDiamondsForMode(int a) {
+    private void ActivateDiamondsForMode(int lvl) {
         ActivateDiamonds();
     }
     /// <summary>
@@ -235,8 +235,8 @@ public class DiamondController : MonoBehaviourSingleton<DiamondController>
             _DiamondCounterText.text = countOfDiamonds.ToString();
         }
         // The flag keeps overlapping arrivals from starting parallel pulses on the counter icon.
-        if(!_isDiamondsFormGiftAnimating){
-            _isDiamondsFormGiftAnimating = true;
+        if(!_isCounterIconPulsing){
+            _isCounterIconPulsing = true;
             StartCoroutine(AnimateCollectedDiamond(_DiamondImage, 20));
         }
     }
@@ -257,7 +257,7 @@ public class DiamondController : MonoBehaviourSingleton<DiamondController>
             yield return new WaitForFixedUpdate();
         }
         diamond.transform.localScale = Vector3.one;
-        _isDiamondsFormGiftAnimating = false;
+        _isCounterIconPulsing = false;
     }
     /// <summary>
     /// The counter text counts up as each gift diamond lands. The real balance is saved once, after

@@ -39,7 +39,7 @@ public class EndPanelController : MonoBehaviourSingleton<EndPanelController>
 
     /// <summary>
     /// Starts true so Update's score/best swap stays off until a score arrives through
-    /// ReadScoreFormPlayer.
+    /// ReadScoreFromPlayer.
     /// </summary>
     private bool _isNewHighScore = true;
     private bool _isFirstShow = true;
@@ -54,7 +54,7 @@ public class EndPanelController : MonoBehaviourSingleton<EndPanelController>
     {
         Initialize();
 
-        EventManager.SetScoreEvent += ReadScoreFormPlayer;
+        EventManager.SetScoreEvent += ReadScoreFromPlayer;
         EventManager.ShowEndPanelEvent += ShowEndPanel;
 
         // Reports this class to EventManager only after its handlers are subscribed.
@@ -291,7 +291,7 @@ public class EndPanelController : MonoBehaviourSingleton<EndPanelController>
         highScoreElementTexts[2].text = highScore.ToString();
         highScoreElementTexts[1].text = "LEVEL " + (lvl + 1).ToString();
     }
-    private void ReadScoreFormPlayer(int score, int lvl)
+    private void ReadScoreFromPlayer(int score, int lvl)
     {
         _isFirstShow = false;
         scoreElementTexts[2].text = score.ToString();
@@ -335,7 +335,7 @@ public class EndPanelController : MonoBehaviourSingleton<EndPanelController>
         yield return new WaitForSeconds(.2f);
 
         highScoreElementTexts[0].text = "NEW HIGH SCORE!";
-        Vector3 tmpscale = highScoreElementTexts[0].transform.localScale;
+        Vector3 originalScale = highScoreElementTexts[0].transform.localScale;
         for (int i = 0; i < 15; i++)
         {
             highScoreElementTexts[0].transform.localScale *= 1.03f;
@@ -346,7 +346,7 @@ public class EndPanelController : MonoBehaviourSingleton<EndPanelController>
             yield return new WaitForFixedUpdate();
             highScoreElementTexts[0].transform.localScale /= 1.03f;
         }
-        highScoreElementTexts[0].transform.localScale = tmpscale;
+        highScoreElementTexts[0].transform.localScale = originalScale;
 
         yield return new WaitForSeconds(1f);
     }

@@ -34,7 +34,7 @@ public class EventManager : MonoBehaviourSingleton<EventManager>
     }
 
     public delegate void _PlayerIsDeadSkullLaughEvent();
-    public static event _PlayerIsDeadEvent PlayerIsDeadSkullLaughEvent;
+    public static event _PlayerIsDeadSkullLaughEvent PlayerIsDeadSkullLaughEvent;
     public void PlayerIsDeadSkullLaugh()
     {
         if (_wantDebugInfoAboutEvents)
@@ -635,21 +635,21 @@ public class EventManager : MonoBehaviourSingleton<EventManager>
         TutorialStartedEvent();
     }
 
-    public delegate void _ShowShopPanelEvent(bool goToCurrentHatOrHing, bool isFromEndPanelOrCurtain);
+    public delegate void _ShowShopPanelEvent(bool goToCurrentHatOrKing, bool isFromEndPanelOrCurtain);
 
     public static event _ShowShopPanelEvent ShowShopPanelEvent;
 
     /// <summary>
     /// With no arguments, handlers receive (true, false). Neither flag appears in the log.
     /// </summary>
-    public void ShowShopPanel(bool goToCurrentHatOrHing = true, bool isFromEndPanelOrCurtain = false)
+    public void ShowShopPanel(bool goToCurrentHatOrKing = true, bool isFromEndPanelOrCurtain = false)
     {
         if (_wantDebugInfoAboutEvents)
         {
             Debug.Log("_ShowShopPanelEvent");
         }
 
-        ShowShopPanelEvent(goToCurrentHatOrHing, isFromEndPanelOrCurtain);
+        ShowShopPanelEvent(goToCurrentHatOrKing, isFromEndPanelOrCurtain);
     }
 
     public delegate void _HideShopPanelEvent(bool goToCurtainPanelorGoBack);

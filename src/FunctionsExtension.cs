@@ -53,14 +53,14 @@ public static class FunctionsExtension
         mono.StartCoroutine(FadeOut_Scale_GameObject(target, fadeOutTime, delay));
     }
 
-    public static void FadeInToCurrentScale(this GameObject target, MonoBehaviour mono, float fadeInTime = 0.3f, float delay = 0)
+    public static void FadeInToCurrentScale(this GameObject target, MonoBehaviour mono, float fadeInSpeed = 0.3f, float delay = 0)
     {
-        mono.StartCoroutine(FadeIn_Scale_GameObject_To_Current(target, fadeInTime, delay));
+        mono.StartCoroutine(FadeIn_Scale_GameObject_To_Current(target, fadeInSpeed, delay));
     }
 
-    public static void PulseGameObject(this GameObject target, MonoBehaviour mono, int pulseCount = 2, float pulseTime = 0.05f, float pulsePower = 1.5f)
+    public static void PulseGameObject(this GameObject target, MonoBehaviour mono, int pulseCount = 2, float pulseSpeed = 0.05f, float pulsePower = 1.5f)
     {
-        mono.StartCoroutine(Pulse_GameObject(target, pulseCount, pulseTime, pulsePower));
+        mono.StartCoroutine(Pulse_GameObject(target, pulseCount, pulseSpeed, pulsePower));
     }
 
     /// <summary>
@@ -79,7 +79,7 @@ public static class FunctionsExtension
     /// <summary>
     /// Shows only minutes and seconds. Example: 1 h 5 min 9 s gives "05:09".
     /// </summary>
-    public static string StripHoursAndMiliseconds(this System.TimeSpan time)
+    public static string StripHoursAndMilliseconds(this System.TimeSpan time)
     {
         string durationFormat = string.Format("{0:D2}:{1:D2}",
                                                 time.Minutes,

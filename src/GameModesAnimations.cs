@@ -26,7 +26,7 @@ public class GameModesAnimations : MonoBehaviour {
 	private Vector3 GreenIconStartPos;
 	private float _timer;
 	private bool _isAnimating;
-	private float _maxTime = 0.3f;
+	private float _slotTime = 0.3f;
 	void Start () {
 		// These must be captured before the first animation moves an icon; otherwise a shifted
 		// pose becomes the reset target.
@@ -324,7 +324,7 @@ public class GameModesAnimations : MonoBehaviour {
 		_timer += Time.deltaTime;
 		// _isAnimating lets each start slot launch its coroutines only once, even though Update
 		// runs many frames inside the slot.
-		if (_timer <= _maxTime)
+		if (_timer <= _slotTime)
 		{
 			if (!_isAnimating)
 			{
@@ -332,11 +332,11 @@ public class GameModesAnimations : MonoBehaviour {
 				StartCoroutine(LeftRightShakeAnim(PracticeDumbbell));
 			}
 		}
-		else if (_timer <= 2*_maxTime)
+		else if (_timer <= 2*_slotTime)
 		{
 			_isAnimating = false;
 		}
-		else if (_timer <= 3 * _maxTime)
+		else if (_timer <= 3 * _slotTime)
 		{
 			if (!_isAnimating)
 			{
@@ -345,11 +345,11 @@ public class GameModesAnimations : MonoBehaviour {
 				StartCoroutine(WindMillAnimation(GreenIcon)) ;
 			}
 		}
-		else if (_timer <= 4 * _maxTime)
+		else if (_timer <= 4 * _slotTime)
 		{
 			_isAnimating = false;
 		}
-		else if (_timer <= 5 * _maxTime)
+		else if (_timer <= 5 * _slotTime)
 		{
 			if (!_isAnimating)
 			{
@@ -357,11 +357,11 @@ public class GameModesAnimations : MonoBehaviour {
 				StartCoroutine(HorseRidingAnim(RedIcon));
 			}
 		}
-		else if (_timer <= 6 * _maxTime)
+		else if (_timer <= 6 * _slotTime)
 		{
 			_isAnimating = false;
 		}
-		else if (_timer <= 7 * _maxTime)
+		else if (_timer <= 7 * _slotTime)
 		{
 			if (!_isAnimating)
 			{
@@ -369,7 +369,7 @@ public class GameModesAnimations : MonoBehaviour {
 				StartCoroutine(UpDownShakeAnim(DailyCrown));
 			}
 		}
-		else if (_timer <= 20 * _maxTime)
+		else if (_timer <= 20 * _slotTime)
 		{
 		}
 		else

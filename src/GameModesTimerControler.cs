@@ -68,7 +68,7 @@ public class GameModesTimerControler : MonoBehaviour
     /// <summary>
     /// Overload for start events that pass an int. The value is ignored.
     /// </summary>
-    private void GameStart(int a)
+    private void GameStart(int lvl)
     {
         currentMode = GameStateManager.Instance.PlayMode;
         _isPlaying = true;

@@ -140,8 +140,8 @@ public class GameStateManager : MonoBehaviourSingleton<GameStateManager> {
 		FunctionsExtension.ShowPanel(SplashPanel);
 
 		//register my events here
-		EventManager.ClassWasInitializeEvent += IncreaseNumberOdInitializedClasses;
-		EventManager.SetScoreEvent += ReadScoreFormPlayer;
+		EventManager.ClassWasInitializeEvent += IncreaseNumberOfInitializedClasses;
+		EventManager.SetScoreEvent += ReadScoreFromPlayer;
 
 		EventManager.EndlessReadyToStartEvent += EventManager_EndlessReadyToStartEvent;
 		EventManager.PracticeReadyToStartEvent += EventManager_PracticeReadyToStartEvent;
@@ -171,7 +171,7 @@ public class GameStateManager : MonoBehaviourSingleton<GameStateManager> {
 	}
 
 
-	void IncreaseNumberOdInitializedClasses()
+	void IncreaseNumberOfInitializedClasses()
 	{
 		NumberOfInitializedClass++;
 
@@ -222,7 +222,7 @@ public class GameStateManager : MonoBehaviourSingleton<GameStateManager> {
 	#endregion
 
 	#region Update()/Score managment
-	public void ReadScoreFormPlayer(int score, int lvl)
+	public void ReadScoreFromPlayer(int score, int lvl)
 	{
 		_score = score;
 		_lvl = lvl;
@@ -295,7 +295,7 @@ public class GameStateManager : MonoBehaviourSingleton<GameStateManager> {
 		Lvl++;
 
 		// Achievements unlock only when Lvl lands exactly on 2, 4, 6, 11 or 16.
-		// ReadScoreFormPlayer can overwrite Lvl directly and so skip a milestone.
+		// ReadScoreFromPlayer can overwrite Lvl directly and so skip a milestone.
 		if(Lvl == 2 || Lvl == 4  || Lvl == 6 || Lvl == 11 || Lvl == 16)
 		{
 			if(Lvl == 2)

@@ -124,7 +124,7 @@ public class GiftController : MonoBehaviourSingleton<GiftController>
 				}
 				else
 				{
-					_TimeToNextGiftText.text = timeToNextGift.StripHoursAndMiliseconds().ToString();
+					_TimeToNextGiftText.text = timeToNextGift.StripHoursAndMilliseconds().ToString();
 				}
 			}
 			else
@@ -281,26 +281,26 @@ public class GiftController : MonoBehaviourSingleton<GiftController>
 
 	public void Evt_OpenFreeGift()
 	{
-		int _tempGiftRand = 0;
+		int giftDiamonds = 0;
 
 		//free gift
 		if (_giftType == GIFT.free)
 		{
-			_tempGiftRand = Random.Range(FreeGiftDiamondsMin, FreeGiftDiamondsMax + 1);
+			giftDiamonds = Random.Range(FreeGiftDiamondsMin, FreeGiftDiamondsMax + 1);
 			setTimeForGift();
 		}
 		else if (_giftType == GIFT.ad)
 		{ //gift for watching ad 
-			_tempGiftRand = 30;
+			giftDiamonds = 30;
 			_ThankYouForWatching.FadeOut(this, 0.5f);
 		}
 		else
 		{ //gift for completing challenge
-			_tempGiftRand = 100;
+			giftDiamonds = 100;
 			_ThankYouForWatching.FadeOut(this, 0.5f);
 
 		}
-		_RewardFromGiftText.text = _tempGiftRand.ToString(); //set reward text to value from gift
+		_RewardFromGiftText.text = giftDiamonds.ToString(); //set reward text to value from gift
 		_Gift.GetComponent<Animator>().SetBool("clicked", true); //start opening animation for gift
 		// Timings are taken from the length of the clip currently playing on layer 0 right after
 		// the bool is set.
@@ -311,7 +311,7 @@ public class GiftController : MonoBehaviourSingleton<GiftController>
 		{
 			IncreaseCounter();
 		}
-		AnimateDiamonds(_tempGiftRand);
+		AnimateDiamonds(giftDiamonds);
 
 		MonoBehaviourSingleton<AudioManager>.Instance.Evt_PlayWarmupBox();
 	}

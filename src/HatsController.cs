@@ -79,7 +79,7 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 		EventManager.PlayerWonAllPracticeLvlsEvent += EventManager_PlayerWonAllPracticeLvlsEvent;
 		EventManager.PlayerWonAllAvoidRedLvlsEvent += EventManager_PlayerWonAllAvoidRedLvlsEvent;
 		EventManager.PlayerWonAllStayInWhiteLvlsEvent += EventManager_PlayerWonAllStayInWhiteLvlsEvent;
-		EventManager.PlayerWonAllStayInGreenLvlsEvent += Eventmanager_PlayerWonAllStayInGreenLvlsEvent;
+		EventManager.PlayerWonAllStayInGreenLvlsEvent += EventManager_PlayerWonAllStayInGreenLvlsEvent;
 		EventManager.PlayerIsBoostedEvent += ShowHatInPlay;
 		EventManager.ShowCurtainPanelEvent += ShowCurtainPanelEvent;
         
@@ -100,7 +100,7 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 	{
 		ChangeHat(4, true);
 	}
-	void Eventmanager_PlayerWonAllStayInGreenLvlsEvent()
+	void EventManager_PlayerWonAllStayInGreenLvlsEvent()
 	{
 		ChangeHat(5, true);
 	}
@@ -127,7 +127,7 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 			_skullHat.SetActive(true);
 		}
 	}
-	void ShowHatInPlay(int a)
+	void ShowHatInPlay(int lvl)
 	{ //used by bullets controllers
 		if (_skullHat != null)
 		{
@@ -168,13 +168,13 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 	/// Index 0 means no hat; negative indices are not rejected. With the flag set, the worn,
 	/// animating and preview copies are rebuilt and the choice is saved.
 	/// </summary>
-	public void ChangeHat(int hatChosen, bool _ChangeAlsowInGameHat = false)
+	public void ChangeHat(int hatChosen, bool changeAlsoInGameHat = false)
 	{
 		if (hatChosen < GetHatsCount())
 		{ //just in case someone put too big number for hat choose
 			if (hatChosen == 0)
 			{ //if it's without hat, then destroy the hats in game and in shop
-				if (_ChangeAlsowInGameHat)
+				if (changeAlsoInGameHat)
 				{
 					if (_skullHat != null)
 					{
@@ -213,7 +213,7 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 				_skullShopHat.transform.SetParent(_SkullBone.transform); //set parent to skull so when skull will rotate, hat too
 				_skullShopHat.transform.localScale = Vector3.one;
 
-				if (_ChangeAlsowInGameHat)
+				if (changeAlsoInGameHat)
 				{
 					//destroy current in game hat
 					if (_skullHat != null)
@@ -267,14 +267,14 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 	void SortHats()
 	{
 		bool found = false;
-		int _currentHatsNamesStringCounter = 0;
+		int lastSpaceIndex = 0;
 		int _currentHatprefabCounter = 0;
 		string hatNameString = " ";
 		for (int i = 0; i < _HatsNamesStringDebug.Length; i++)
 		{
 			if (_HatsNamesStringDebug[i] == ' ')
 			{ //two " " in sequence means that the string is over, and the next index will be '\0'
-				hatNameString = _HatsNamesStringDebug.Substring(_currentHatsNamesStringCounter + 1, i - (_currentHatsNamesStringCounter + 1));
+				hatNameString = _HatsNamesStringDebug.Substring(lastSpaceIndex + 1, i - (lastSpaceIndex + 1));
 				for (int j = 0; j < _HatsPrefabsDebug.Length; j++)
 				{
 					if (hatNameString == _HatsPrefabsDebug[j].name)
@@ -290,7 +290,7 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 					found = true;
 				}
 
-				_currentHatsNamesStringCounter = i;
+				lastSpaceIndex = i;
 				_currentHatprefabCounter++;
 			}
 		}
@@ -298,14 +298,14 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 
 	void SetNamesForHatsFromString()
 	{
-		int _currentHatsNamesStringCounter = 0;
+		int lastSpaceIndex = 0;
 		int _currentHatprefabCounter = 0;
 		for (int i = 0; i < _HatsNamesString.Length; i++)
 		{
 			if (_HatsNamesString[i] == ' ')
 			{
-				_Hats[_currentHatprefabCounter].HatName = _HatsNamesString.Substring(_currentHatsNamesStringCounter + 1, i - (_currentHatsNamesStringCounter + 1));
-				_currentHatsNamesStringCounter = i;
+				_Hats[_currentHatprefabCounter].HatName = _HatsNamesString.Substring(lastSpaceIndex + 1, i - (lastSpaceIndex + 1));
+				lastSpaceIndex = i;
 				_currentHatprefabCounter++;
 			}
 		}

@@ -39,7 +39,7 @@ public class Player : MonoBehaviourSingleton<Player>
     private float _currentValue;
     private float _prevDeg;
     private float _currDeg;
-    private float _acumulateDeg;
+    private float _accumulatedDeg;
     private float _checkpoint;
     private bool _correctWay;
     private int _wrongWayCounter;
@@ -183,7 +183,7 @@ public class Player : MonoBehaviourSingleton<Player>
             {
                 // Moving backward is blocked at the starting point in endless and practice, so the
                 // accumulated angle never drops below zero there; other modes may reverse freely.
-                if (_acumulateDeg > 0 || (MonoBehaviourSingleton<GameStateManager>.Instance.PlayMode != PLAY_MODE.endless && MonoBehaviourSingleton<GameStateManager>.Instance.PlayMode != PLAY_MODE.practice))
+                if (_accumulatedDeg > 0 || (MonoBehaviourSingleton<GameStateManager>.Instance.PlayMode != PLAY_MODE.endless && MonoBehaviourSingleton<GameStateManager>.Instance.PlayMode != PLAY_MODE.practice))
                     _CenterPoint.transform.RotateAround(_CenterPoint.transform.position, Vector3.forward, _playerSpeed * Time.deltaTime);
             }
 
@@ -197,11 +197,11 @@ public class Player : MonoBehaviourSingleton<Player>
             {
                 if (_currDeg - _prevDeg >= 0)
                 {
-                    _acumulateDeg += (_currDeg - _prevDeg);
+                    _accumulatedDeg += (_currDeg - _prevDeg);
                 }
                 else
                 {
-                    _acumulateDeg += 360 - Mathf.Abs(_currDeg - _prevDeg);
+                    _accumulatedDeg += 360 - Mathf.Abs(_currDeg - _prevDeg);
                 }
             }
             else
@@ -210,17 +210,17 @@ public class Player : MonoBehaviourSingleton<Player>
                 // degrees.
                 if (_currDeg - _prevDeg <= 0)
                 {
-                    _acumulateDeg -= (_prevDeg - _currDeg);
+                    _accumulatedDeg -= (_prevDeg - _currDeg);
                 }
                 else
                 {
-                    _acumulateDeg -= 360 - Mathf.Abs(_currDeg - _prevDeg);
+                    _accumulatedDeg -= 360 - Mathf.Abs(_currDeg - _prevDeg);
                 }
             }
 
             // One lap is 360 accumulated degrees; subtracting the level leaves the fraction of the
             // current lap, e.g. 450 degrees at level 1 gives 0.25.
-            _currentValue = _acumulateDeg / 360 - _lvl;
+            _currentValue = _accumulatedDeg / 360 - _lvl;
             _FillingCircleImage.fillAmount = _currentValue;
 
             if (_currentValue > 0.75f)
@@ -232,7 +232,7 @@ public class Player : MonoBehaviourSingleton<Player>
 
             // A point is worth 3.6 degrees, so a full lap gives 100 points; the loop catches up
             // when a fast frame passes several checkpoints at once, as during the 400-speed boost.
-            if (_correctWay && _acumulateDeg >= _checkpoint)
+            if (_correctWay && _accumulatedDeg >= _checkpoint)
             {
                 _points++;
                 MonoBehaviourSingleton<EventManager>.Instance.ChangeScore(_points);
@@ -240,7 +240,7 @@ public class Player : MonoBehaviourSingleton<Player>
                 // scores nothing until the highest reached angle is passed.
                 _checkpoint += 3.6f;
 
-                while (_acumulateDeg >= _checkpoint)
+                while (_accumulatedDeg >= _checkpoint)
                 {
                     _points++;
                     MonoBehaviourSingleton<EventManager>.Instance.ChangeScore(_points);
@@ -373,7 +373,7 @@ public class Player : MonoBehaviourSingleton<Player>
         _prevDeg = 0;
         _currDeg = 0;
         _currentValue = 0;
-        _acumulateDeg = 0;
+        _accumulatedDeg = 0;
         _isPlayerSaved = false;
 
         _FillingCircleImage.fillAmount = 0f;
@@ -522,7 +522,7 @@ public class Player : MonoBehaviourSingleton<Player>
         if (_isBoosted)
         {
             if (_lvl >= UnityEngine.Random.Range(3, 5))
-                DeactiveSpeedBoost();
+                DeactivateSpeedBoost();
         }
 
         _FillingCircleImage.fillAmount = 0;
@@ -550,7 +550,7 @@ public class Player : MonoBehaviourSingleton<Player>
     /// <summary>
     /// Leaves the player paused and steerable, waiting for the start call to resume.
     /// </summary>
-    private void DeactiveSpeedBoost()
+    private void DeactivateSpeedBoost()
     {
         _playerSpeed = PLAYER_STARTING_SPEED;
 

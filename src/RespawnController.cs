@@ -24,7 +24,7 @@ public class RespawnController :  MonoBehaviourSingleton<RespawnController>
     [SerializeField]
     private int[] _LvlTableGreen;
     /// <summary>
-    /// Size must match the 100 instances created in InitializeBulletsPulling, since Update calls
+    /// Size must match the 100 instances created in InitializeBulletsPooling, since Update calls
     /// every slot and a null entry would throw.
     /// </summary>
     private BulletController[] listOfAllBullets = new BulletController[100];   //tablica pociskow
@@ -115,7 +115,7 @@ public class RespawnController :  MonoBehaviourSingleton<RespawnController>
 
     void InitRespawn()
     {
-        InitializeBulletsPulling();
+        InitializeBulletsPooling();
         SetDifficulty();
         _StartRotation=this.transform.rotation;
     }
@@ -198,7 +198,7 @@ public class RespawnController :  MonoBehaviourSingleton<RespawnController>
     void DailyChallengeReadyToStart()
     {
         // The returned value is used directly as an _LvlTable index.
-        _currentPattern = DataController.Instance.GetTodayPatterForChallenge();
+        _currentPattern = DataController.Instance.GetTodayPatternForChallenge();
         Reset();
         _timerToNextShot = 0;
     }
@@ -328,14 +328,14 @@ public class RespawnController :  MonoBehaviourSingleton<RespawnController>
         _isPaused = false;
     }
 
-    void InitializeBulletsPulling()                     //obiekty startowe skrajnie ze wszystkim na false, aktywacja tylko kilku przy spawnowaniu
+    void InitializeBulletsPooling()                     //obiekty startowe skrajnie ze wszystkim na false, aktywacja tylko kilku przy spawnowaniu
     {
-        for (int a = 0; a < 100; a++)
+        for (int i = 0; i < 100; i++)
         {
             // Pool instances sit 500 units to the left, off screen, until fired.
-            GameObject tmp = (GameObject)Instantiate(_BulletPrefab,transform.position+Vector3.left*500,Quaternion.identity);
-            tmp.transform.SetParent(_BulletsParent);
-            listOfAllBullets[a] = tmp.GetComponent<BulletController>();
+            GameObject bulletObject = (GameObject)Instantiate(_BulletPrefab,transform.position+Vector3.left*500,Quaternion.identity);
+            bulletObject.transform.SetParent(_BulletsParent);
+            listOfAllBullets[i] = bulletObject.GetComponent<BulletController>();
         }
     }
 
@@ -446,16 +446,16 @@ public class RespawnController :  MonoBehaviourSingleton<RespawnController>
                         EventManager.Instance.ShotMain();
                     for (int i = 0; i < _LvlTable[_currentPattern].BulletsCount[_currentBulletCountInWave]; i++)           //petla odpowiadajaca za to ile pociskow ma sie pojawic w 1 momencie
                     {
-                        BulletController tmp = listOfAllBullets[_currentBullet];                                                //pobieramy i aktywujemy obiekt z tablicy pociskow na odpowiednim indexie                                    
-                        tmp.gameObject.transform.position = this.transform.position;                                            //przypisujemy do niego cala informacje o tym jak ma sie zachowywac ( parametry startowe )
-                        tmp.gameObject.transform.rotation = this.transform.rotation;
+                        BulletController bullet = listOfAllBullets[_currentBullet];                                                //pobieramy i aktywujemy obiekt z tablicy pociskow na odpowiednim indexie                                    
+                        bullet.gameObject.transform.position = this.transform.position;                                            //przypisujemy do niego cala informacje o tym jak ma sie zachowywac ( parametry startowe )
+                        bullet.gameObject.transform.rotation = this.transform.rotation;
                         // Spreads the burst evenly around the Y axis with integer division, e.g. 7
                         // bullets gives 51 degree steps, not 51.4.
-                        tmp.gameObject.transform.Rotate(new Vector3(0, i * (360 / _LvlTable[_currentPattern].BulletsCount[_currentBulletCountInWave]), 0));
-                        tmp.UpdateStart();
+                        bullet.gameObject.transform.Rotate(new Vector3(0, i * (360 / _LvlTable[_currentPattern].BulletsCount[_currentBulletCountInWave]), 0));
+                        bullet.UpdateStart();
 
-                        tmp.gameObject.transform.localScale = Vector3.one * _LvlTable[_currentPattern].Size;
-                        tmp.Init(_LvlTable[_currentPattern].PulsingPower, _LvlTable[_currentPattern].PulsingSpeed, _LvlTable[_currentPattern].ChangeDirSpeed, _LvlTable[_currentPattern].ChangeDirAngle, _LvlTable[_currentPattern].BulletSpeed, _LvlTable[_currentPattern].AccelerationPower);
+                        bullet.gameObject.transform.localScale = Vector3.one * _LvlTable[_currentPattern].Size;
+                        bullet.Init(_LvlTable[_currentPattern].PulsingPower, _LvlTable[_currentPattern].PulsingSpeed, _LvlTable[_currentPattern].ChangeDirSpeed, _LvlTable[_currentPattern].ChangeDirAngle, _LvlTable[_currentPattern].BulletSpeed, _LvlTable[_currentPattern].AccelerationPower);
                         _currentBullet++;
                         // Wraps the pool index so the oldest bullet is reused; more than 100 live
                         // bullets overwrite the earliest.
@@ -494,26 +494,26 @@ public class RespawnController :  MonoBehaviourSingleton<RespawnController>
         {
             yield return new WaitForSeconds(timeDelay);
         }
-        List<BulletController> tmpList = new List<BulletController>();
+        List<BulletController> onScreenBullets = new List<BulletController>();
         for(int i=0;i<listOfAllBullets.Length;i++)
         {
             if (listOfAllBullets[i].IsOnScreen)
-                tmpList.Add(listOfAllBullets[i]);
+                onScreenBullets.Add(listOfAllBullets[i]);
         }
         for (int k=0;k<11;k++)
         {
-            for (int i = 0; i < tmpList.Count; i++)
+            for (int i = 0; i < onScreenBullets.Count; i++)
             {
-                if (tmpList[i] != null)
-                    tmpList[i].transform.localScale =Vector3.Lerp(tmpList[i].transform.localScale, Vector3.zero,k*0.1f);
+                if (onScreenBullets[i] != null)
+                    onScreenBullets[i].transform.localScale =Vector3.Lerp(onScreenBullets[i].transform.localScale, Vector3.zero,k*0.1f);
             }
             for(int f=0;f< TimeMultiply;f++)
                 yield return new WaitForFixedUpdate();
         }
-        for (int i = 0; i < tmpList.Count; i++)
+        for (int i = 0; i < onScreenBullets.Count; i++)
         {
-            if (tmpList[i] != null)
-                tmpList[i].transform.position = this.transform.position + Vector3.left*500;
+            if (onScreenBullets[i] != null)
+                onScreenBullets[i].transform.position = this.transform.position + Vector3.left*500;
         }
     }
 }

@@ -46,7 +46,7 @@ public class SkullMainScreenAnimation : MonoBehaviour {
         if (panelType == PANELS.mainMenu)
         {
             // Returning to the main menu shows the skull again and lets the timer resume.
-            EventManager_WhileAfterPlayersDeadEvent();
+            EnableAnimationPossibility();
         }
         else if (panelType == PANELS.game)
         {
@@ -74,7 +74,7 @@ public class SkullMainScreenAnimation : MonoBehaviour {
         
     }
 
-    private void EventManager_WhileAfterPlayersDeadEvent()
+    private void EnableAnimationPossibility()
     {
         isPossibleAnimation = true;
         skullGO.SetActive(true);

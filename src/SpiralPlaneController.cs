@@ -111,34 +111,34 @@ public class SpiralPlaneController : MonoBehaviourSingleton<SpiralPlaneControlle
             case SPIRALPOSITION.top:
                 if (currentPosition != SPIRALPOSITION.top)
                 {
-                    StartCoroutine(TransformSpiralMiddlePosition(topPosY));
+                    StartCoroutine(MoveSpiralToPositionY(topPosY));
                     currentPosition = SPIRALPOSITION.top;
                 }
                 break;
             case SPIRALPOSITION.mid:
                 if (currentPosition != SPIRALPOSITION.mid)
                 {
-                    StartCoroutine(TransformSpiralMiddlePosition(midPosY));
+                    StartCoroutine(MoveSpiralToPositionY(midPosY));
                     currentPosition = SPIRALPOSITION.mid;
                 }
                 break;
             case SPIRALPOSITION.bot:
                 if (currentPosition != SPIRALPOSITION.bot)
                 {
-                    StartCoroutine(TransformSpiralMiddlePosition(botPosY));
+                    StartCoroutine(MoveSpiralToPositionY(botPosY));
                     currentPosition = SPIRALPOSITION.bot;
                 }
                 break;
             default:
                 if (currentPosition != SPIRALPOSITION.top)
                 {
-                    StartCoroutine(TransformSpiralMiddlePosition(topPosY));
+                    StartCoroutine(MoveSpiralToPositionY(topPosY));
                     currentPosition = SPIRALPOSITION.top;
                 }
                 break;
         }
     }
-    private IEnumerator TransformSpiralMiddlePosition(float desiredPositionY)
+    private IEnumerator MoveSpiralToPositionY(float desiredPositionY)
     {
         float elapsedTime = 0;
         // t = elapsedTime / 0.5 reaches 1 after half a second. Lerp clamps t, so posY then equals

@@ -7,11 +7,11 @@ public class SpriteCycleParallax : MonoBehaviour {
     public Transform target;
     public Vector2 factor;
 
-    private SpriteCycle spriteCicle;
+    private SpriteCycle spriteCycle;
 
     void Awake()
     {
-        spriteCicle = GetComponent<SpriteCycle>();
+        spriteCycle = GetComponent<SpriteCycle>();
     }
 
     void Start()
@@ -23,11 +23,11 @@ public class SpriteCycleParallax : MonoBehaviour {
 
     void Update()
     {
-        if (target && spriteCicle)
+        if (target && spriteCycle)
         {
             // factor scales camera movement into layer movement: 0 keeps the layer still, 1
             // matches the camera. The y line overwrites local y every frame.
-            spriteCicle.position = target.position.x * factor.x;
+            spriteCycle.position = target.position.x * factor.x;
 
             Vector3 targetPosition = transform.localPosition;
             targetPosition.y = target.position.y * factor.y;

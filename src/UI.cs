@@ -60,7 +60,7 @@ public class UI : MonoBehaviourSingleton<UI>
     [Header("Tutorial")]
     [SerializeField] private Text _TutorialText;
     [SerializeField] private GameObject _TutorialAnimationElement;
-    private float TouchingCounter = 0;
+    private float _noTouchTimer = 0;
 
 
     //current ad loading coroutine
@@ -214,15 +214,15 @@ public class UI : MonoBehaviourSingleton<UI>
             // show the tap hint when the player doesn't touch the screen
             if(Input.touchCount==0 && _gamePanel.interactable)
             {
-                TouchingCounter += Time.deltaTime;
-                if(TouchingCounter>=TIME_S_AMOUNT_TO_AD_FAILED)
+                _noTouchTimer += Time.deltaTime;
+                if(_noTouchTimer>=TIME_S_AMOUNT_TO_AD_FAILED)
                 {
                     _TutorialAnimationElement.SetActive(true);
                 }
             }
             else
             {
-                TouchingCounter = 0;
+                _noTouchTimer = 0;
                 _TutorialAnimationElement.SetActive(false);
             }
         }
@@ -290,89 +290,89 @@ public class UI : MonoBehaviourSingleton<UI>
     private void SaveAllPanelsToListAndInitThem()
     {
         _allCanvasPanels = new List<CanvasGroup>();
-        foreach (Transform canvasGroup in PanelsParrent.transform)
+        foreach (Transform panelTransform in PanelsParrent.transform)
         {
-            _allCanvasPanels.Add(canvasGroup.GetComponent<CanvasGroup>());
+            _allCanvasPanels.Add(panelTransform.GetComponent<CanvasGroup>());
 
-            if (canvasGroup.name == "EndPanel")
+            if (panelTransform.name == "EndPanel")
             {
-                _endPanel = canvasGroup.GetComponent<CanvasGroup>();
+                _endPanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "GamePanel")
+            else if (panelTransform.name == "GamePanel")
             {
-                _gamePanel = canvasGroup.GetComponent<CanvasGroup>();
+                _gamePanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "GAME MODES")
+            else if (panelTransform.name == "GAME MODES")
             {
-                _gameModesPanel = canvasGroup.GetComponent<CanvasGroup>();
+                _gameModesPanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "CHALLENGE")
+            else if (panelTransform.name == "CHALLENGE")
             {
-                _challengeModePanel = canvasGroup.GetComponent<CanvasGroup>();
+                _challengeModePanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "PRACTICE")
+            else if (panelTransform.name == "PRACTICE")
             {
-                _practiceModePanel = canvasGroup.GetComponent<CanvasGroup>();
+                _practiceModePanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "AVOID RED")
+            else if (panelTransform.name == "AVOID RED")
             {
-                _avoidRedModePanel = canvasGroup.GetComponent<CanvasGroup>();
+                _avoidRedModePanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "STAY IN WHITE")
+            else if (panelTransform.name == "STAY IN WHITE")
             {
-                _stayInWhiteModePanel = canvasGroup.GetComponent<CanvasGroup>();
+                _stayInWhiteModePanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "FOLLOW GREEN")
+            else if (panelTransform.name == "FOLLOW GREEN")
             {
-                _stayInGreenModePanel = canvasGroup.GetComponent<CanvasGroup>();
+                _stayInGreenModePanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "DiamondPanel")
+            else if (panelTransform.name == "DiamondPanel")
             {
-                _diamondPanel = canvasGroup.GetComponent<CanvasGroup>();
+                _diamondPanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "BackPanel")
+            else if (panelTransform.name == "BackPanel")
             {
-                _backPanel = canvasGroup.GetComponent<CanvasGroup>();
+                _backPanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "HATS")
+            else if (panelTransform.name == "HATS")
             {
-                _shopPanel = canvasGroup.GetComponent<CanvasGroup>();
+                _shopPanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "NEW HAT")
+            else if (panelTransform.name == "NEW HAT")
             {
-                _curtainPanel = canvasGroup.GetComponent<CanvasGroup>();
+                _curtainPanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "SHARE")
+            else if (panelTransform.name == "SHARE")
             {
-                _sharePanel = canvasGroup.GetComponent<CanvasGroup>();
+                _sharePanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "SETTINGS")
+            else if (panelTransform.name == "SETTINGS")
             {
-                _settingsPanel = canvasGroup.GetComponent<CanvasGroup>();
+                _settingsPanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "FREE GIFT")
+            else if (panelTransform.name == "FREE GIFT")
             {
-                _giftPanel = canvasGroup.GetComponent<CanvasGroup>();
+                _giftPanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "StartPanel")
+            else if (panelTransform.name == "StartPanel")
             {
-                _startPanel = canvasGroup.GetComponent<CanvasGroup>();
+                _startPanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "PausePanel")
+            else if (panelTransform.name == "PausePanel")
             {
-                _pausePanel = canvasGroup.GetComponent<CanvasGroup>();
+                _pausePanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "BoostPanel")
+            else if (panelTransform.name == "BoostPanel")
             {
-                _boostPanel = canvasGroup.GetComponent<CanvasGroup>();
+                _boostPanel = panelTransform.GetComponent<CanvasGroup>();
             }
-            else if (canvasGroup.name == "SaveMePanel")
+            else if (panelTransform.name == "SaveMePanel")
             {
-                _saveMePanel = canvasGroup.GetComponent<CanvasGroup>();
+                _saveMePanel = panelTransform.GetComponent<CanvasGroup>();
             }
             else
             {
-                Debug.LogError(canvasGroup.name + " in UI dont't match to any names from declaration ");
+                Debug.LogError(panelTransform.name + " in UI dont't match to any names from declaration ");
             }
         }
     }
@@ -820,7 +820,7 @@ public class UI : MonoBehaviourSingleton<UI>
     {
         if (MonoBehaviourSingleton<DiamondController>.Instance.GetDiamondCount() >= 100)
         {
-            if (!MonoBehaviourSingleton<DataController>.Instance.GetWass100diamondsPopapWasShown())
+            if (!MonoBehaviourSingleton<DataController>.Instance.GetWas100diamondsPopapWasShown())
             {
                 MonoBehaviourSingleton<DataController>.Instance.SetWas100diamondsPopapWasShownToTrue();
                 MonoBehaviourSingleton<CustomPanelsController>.Instance.Evt_ShowCustomMessagePanel("You have 100 diamonds, lets go shopping!", GoDirectlyToDressRoom);
