@@ -126,9 +126,9 @@ public class CustomPanelsController : MonoBehaviourSingleton<CustomPanelsControl
             _CustomRateUsConfirmationNoButton.GetComponent<Image>().sprite = changeIconNormal;
             // SpriteState is a struct, so it is copied, changed and assigned back; editing the
             // copy alone would not reach the button.
-            var spriteState = _CustomRateUsConfirmationNoButton.GetComponent<Button>().spriteState;
+            var spriteState = _CustomRateUsConfirmationNoButton.spriteState;
             spriteState.pressedSprite = changeIconPressed;
-            _CustomRateUsConfirmationNoButton.GetComponent<Button>().spriteState = spriteState;
+            _CustomRateUsConfirmationNoButton.spriteState = spriteState;
         }
 
         if (info != null)

@@ -19,7 +19,6 @@ public class FPSDisplay : MonoBehaviour
         // Exponential moving average of frame time with weight 0.1, which smooths the displayed
         // count.
         deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
-        float msec = deltaTime * 1000.0f;
         float fps = 1.0f / deltaTime;
         // Casting truncates, so 59.9 fps shows as 59.
         string text = string.Format("" + (int)fps);

@@ -150,9 +150,9 @@ public class GameStateManager : MonoBehaviourSingleton<GameStateManager> {
 		EventManager.StayInGreenReadyToStartEvent += EventManager_StayInGreenReadyToStartEvent;
 		EventManager.ChallengeReadyToStartEvent += EventManager_ChallengeReadyToStartEvent;
 
-		EventManager.LvlUpEvent += new EventManager._LvlUp(EventManager_LvlUpEvent);
-		EventManager.LvlUpOnGameModeEvent += new EventManager._LvlUpOnGameModeEvent(EventManager_LvlUpOnPracticeEvent);
-		EventManager.PlayerWonAllPracticeLvlsEvent += new EventManager._PlayerWonAllPracticeLvlsEvent(AllMissionsFinished);
+		EventManager.LvlUpEvent += EventManager_LvlUpEvent;
+		EventManager.LvlUpOnGameModeEvent += EventManager_LvlUpOnPracticeEvent;
+		EventManager.PlayerWonAllPracticeLvlsEvent += AllMissionsFinished;
 		StartCoroutine(CheckIfAllClassesInitialized());
 	}
 

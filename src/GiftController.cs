@@ -29,7 +29,6 @@ public class GiftController : MonoBehaviourSingleton<GiftController>
 
 	public int[] _FreeGiftDiamondsMin = new int[6]; //lowest amount of diamonds in gift
 	public int[] _FreeGiftDiamondsMax = new int[6]; //highest amount of diamonds in gift
-	int[] dtabNums = new int[] { 1, 1, 1, 1, 1, 1 };
 	System.DateTime _dateTimeLastGift;
 
 	[SerializeField]
@@ -106,25 +105,22 @@ public class GiftController : MonoBehaviourSingleton<GiftController>
 		// end panel is closed.
 		if (MonoBehaviourSingleton<EndPanelController>.Instance.gameObject.activeSelf)
 		{
-			int temp0 = FreeGiftTimeBetweenInSeconds;
-			int temp1 = FreeGiftTimeBetweenInMinutes;
-			int temp2 = FreeGiftTimeBetweenInHours;
 			System.TimeSpan differenceFromLastGift = System.DateTime.Now - _dateTimeLastGift;
 			System.TimeSpan timeToNextGift = System.TimeSpan.FromSeconds(FreeGiftTimeBetweenInSeconds) - differenceFromLastGift;
 
 			// Allows one second of slack, so the button unlocks when under a second remains, e.g.
 			// at 299.2 s of a 300 s cooldown.
-			if (differenceFromLastGift.TotalSeconds <= temp0 - 1)
+			if (differenceFromLastGift.TotalSeconds <= FreeGiftTimeBetweenInSeconds - 1)
 			{
 				_FreeGiftButtonInEndPanel.interactable = false;
 				// Longer waits show h:mm:ss, and shorter ones drop the hours field.
 				if (timeToNextGift.Hours > 0)
 				{
-					_TimeToNextGiftText.text = timeToNextGift.StripMilliseconds().ToString();
+					_TimeToNextGiftText.text = timeToNextGift.StripMilliseconds();
 				}
 				else
 				{
-					_TimeToNextGiftText.text = timeToNextGift.StripHoursAndMilliseconds().ToString();
+					_TimeToNextGiftText.text = timeToNextGift.StripHoursAndMilliseconds();
 				}
 			}
 			else

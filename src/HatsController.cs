@@ -196,7 +196,7 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 				if (_skullShopHat != null)
 					GameObject.Destroy(_skullShopHat);
 				//make hat in shop
-				_skullShopHat = Instantiate(_Hats[hatChosen].HatPrefab, _SkullBone.transform.position, _SkullBone.transform.rotation) as GameObject;
+				_skullShopHat = Instantiate(_Hats[hatChosen].HatPrefab, _SkullBone.transform.position, _SkullBone.transform.rotation);
 				//check if player owns this hat, if not then remove materials which came with it and give sem dark color
 				if (MonoBehaviourSingleton<DataController>.Instance.GetGotedHatFromTable(hatChosen) == false && hatChosen != 1)
 				{ //because gold hat is always available. 
@@ -218,13 +218,13 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 					//destroy current in game hat
 					if (_skullHat != null)
 						GameObject.Destroy(_skullHat);
-					_skullHat = Instantiate(_Hats[hatChosen].HatPrefab, _SkullBone.transform.position, _SkullBone.transform.rotation) as GameObject;
+					_skullHat = Instantiate(_Hats[hatChosen].HatPrefab, _SkullBone.transform.position, _SkullBone.transform.rotation);
 					_skullHat.transform.SetParent(_SkullBone.transform); //set parent to skull so when skull will rotate, hat too
 					_skullHat.transform.localScale = Vector3.one;
 
 					if (_animatingSkullHat != null)
 						GameObject.Destroy(_animatingSkullHat);
-					_animatingSkullHat = Instantiate(_Hats[hatChosen].HatPrefab, _AnimatingSkullBone.transform.position, _AnimatingSkullBone.transform.rotation) as GameObject;
+					_animatingSkullHat = Instantiate(_Hats[hatChosen].HatPrefab, _AnimatingSkullBone.transform.position, _AnimatingSkullBone.transform.rotation);
 					_animatingSkullHat.transform.SetParent(_AnimatingSkullBone.transform); //set parent to skull so when skull will rotate, hat too
 					_animatingSkullHat.transform.localScale = Vector3.one;
 
@@ -367,7 +367,7 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 		{
 			_hatSelected = 1;
 		}
-		_skullHat = Instantiate(_Hats[_hatSelected].HatPrefab, _SkullBone.transform.position, _SkullBone.transform.rotation) as GameObject;
+		_skullHat = Instantiate(_Hats[_hatSelected].HatPrefab, _SkullBone.transform.position, _SkullBone.transform.rotation);
 		_skullHat.transform.SetParent(_SkullBone.transform); //set parent to skull so when skull will rotate, hat too
 		_skullHat.transform.localScale = Vector3.one;
 

@@ -333,7 +333,7 @@ public class RespawnController :  MonoBehaviourSingleton<RespawnController>
         for (int i = 0; i < 100; i++)
         {
             // Pool instances sit 500 units to the left, off screen, until fired.
-            GameObject bulletObject = (GameObject)Instantiate(_BulletPrefab,transform.position+Vector3.left*500,Quaternion.identity);
+            GameObject bulletObject = Instantiate(_BulletPrefab,transform.position+Vector3.left*500,Quaternion.identity);
             bulletObject.transform.SetParent(_BulletsParent);
             listOfAllBullets[i] = bulletObject.GetComponent<BulletController>();
         }

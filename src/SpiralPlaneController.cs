@@ -39,7 +39,7 @@ public class SpiralPlaneController : MonoBehaviourSingleton<SpiralPlaneControlle
     {
         _spiralMaterialShader = GetComponent<Renderer>().material;
 
-        EventManager.EndlessReadyToStartEvent += ReadyToStart; ;
+        EventManager.EndlessReadyToStartEvent += ReadyToStart;
         EventManager.ChallengeReadyToStartEvent += ReadyToStart;
         EventManager.PracticeReadyToStartEvent += EventManager_PracticeReadyToStartEvent;
         EventManager.AvoidRedReadyToStartEvent += EventManager_PracticeReadyToStartEvent;

@@ -1028,7 +1028,7 @@ public class UI : MonoBehaviourSingleton<UI>
             yield return new WaitForEndOfFrame();
             _boostTimer += Time.deltaTime / 10;
 
-            _circleBoostImage.gameObject.transform.RotateAround(_circleBoostImage.gameObject.transform.position,
+            _circleBoostImage.transform.RotateAround(_circleBoostImage.transform.position,
                                                                 - Vector3.forward,
                                                                 _boostCurve.Evaluate(_boostTimer) * Time.deltaTime * 200f);
 
@@ -1095,10 +1095,7 @@ public class UI : MonoBehaviourSingleton<UI>
         MonoBehaviourSingleton<SkullController>.Instance.PauseGame();
 
         MonoBehaviourSingleton<EventManager>.Instance.AdClicked(AdRewardType.SAVEME);
-        if (MonoBehaviourSingleton<AdManager>.Instance.ShowVideoAdvert(AdRewardType.SAVEME))
-        {
-
-        }
+        MonoBehaviourSingleton<AdManager>.Instance.ShowVideoAdvert(AdRewardType.SAVEME);
 
     }
 
@@ -1129,10 +1126,7 @@ public class UI : MonoBehaviourSingleton<UI>
             // timed-out ad unsubscribes it again.
             EventManager.AdRewardGrantedEvent += HandleAdClosed;
             MonoBehaviourSingleton<EventManager>.Instance.AdClicked(AdRewardType.BOOST);
-            if (MonoBehaviourSingleton<AdManager>.Instance.ShowVideoAdvert(AdRewardType.BOOST))
-            {
-                           
-            }
+            MonoBehaviourSingleton<AdManager>.Instance.ShowVideoAdvert(AdRewardType.BOOST);
         }     
     }
 
@@ -1349,7 +1343,6 @@ public class UI : MonoBehaviourSingleton<UI>
     private IEnumerator CountdownToError()
     {    
         int i = 0;
-        bool adShowed=false;
 
         if (!MonoBehaviourSingleton<AdManager>.Instance.IsRewardVideoLoaded())
         {
@@ -1396,7 +1389,6 @@ public class UI : MonoBehaviourSingleton<UI>
                         }
                 }
                
-               adShowed = true;
                break;
             }
             i++;
