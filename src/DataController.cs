@@ -197,28 +197,28 @@ public class DataController : MonoBehaviourSingleton<DataController>
     private void SetWonAllPracticeLevelsToTrue()
     {
         _wonAllPracticeLevels = true;
-        SetGotedHatInTableToTrue(2);
+        SetGotedHatInTableToTrue(GameStateManager.PRACTICE_HAT);
         SaveData();
     }
 
     private void SetWonAllAvoidRedLevelsToTrue()
     {
         _wonAllAvoidRedLevels = true;
-        SetGotedHatInTableToTrue(3);
+        SetGotedHatInTableToTrue(GameStateManager.AVOID_RED_HAT);
         SaveData();
     }
 
     private void SetWonAllStayInWhiteLevelsToTrue()
     {
         _wonAllStayInWhiteLevels = true;
-        SetGotedHatInTableToTrue(4);
+        SetGotedHatInTableToTrue(GameStateManager.STAY_IN_WHITE_HAT);
         SaveData();
     }
 
     private void SetWonAllStayInGreenLevelsToTrue()
     {
         _wonAllStayInGreenLevels = true;
-        SetGotedHatInTableToTrue(5);
+        SetGotedHatInTableToTrue(GameStateManager.STAY_IN_GREEN_HAT);
         SaveData();
     }
 

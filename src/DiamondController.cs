@@ -27,7 +27,7 @@ public class DiamondController : MonoBehaviourSingleton<DiamondController>
     /// <summary>
     /// Fixed pool of arena diamonds, reused in a ring so none are created during play.
     /// </summary>
-    GameObject[] _diamonds = new GameObject[10];
+    GameObject[] _diamonds = new GameObject[DIAMONDS_COUNT];
     GameObject[] _diamondsInGift = new GameObject[40];
     const int DIAMONDS_COUNT = 10;
     private int _countOfDiamonds;

@@ -163,7 +163,7 @@ public class GameStateManager : MonoBehaviourSingleton<GameStateManager> {
 			_practiceLapsCounter++;
 			// Fires only when the count is exactly two. Later laps do not fire again until a new
 			// practice start resets the counter.
-			if(_practiceLapsCounter == 2)
+			if(_practiceLapsCounter == PRACTICE_LAPS_COUNT)
 			{
 				EventManager.Instance.PlayerWonPracticeLevel();
 			}

@@ -90,19 +90,19 @@ public class HatsController : MonoBehaviourSingleton<HatsController>
 	{
 		// Index 1 and indices 2 to 5 are fixed reward slots, so the hat order must keep them in
 		// place.
-		ChangeHat(2, true);
+		ChangeHat(GameStateManager.PRACTICE_HAT, true);
 	}
 	void EventManager_PlayerWonAllAvoidRedLvlsEvent()
 	{
-		ChangeHat(3, true);
+		ChangeHat(GameStateManager.AVOID_RED_HAT, true);
 	}
 	void EventManager_PlayerWonAllStayInWhiteLvlsEvent()
 	{
-		ChangeHat(4, true);
+		ChangeHat(GameStateManager.STAY_IN_WHITE_HAT, true);
 	}
 	void EventManager_PlayerWonAllStayInGreenLvlsEvent()
 	{
-		ChangeHat(5, true);
+		ChangeHat(GameStateManager.STAY_IN_GREEN_HAT, true);
 	}
 
 	void EventManager_PurchaseWasCompletedEvent ()

@@ -54,11 +54,11 @@ public class ModeController : MonoBehaviourSingleton<ModeController> {
         c.LvlsStatus = DataController.Instance.GetPlayModeLevelsFinishedArray(c.type);
 
         // set count of done labels
-        CountLvlsText[(int)c.type - 4].text = DataController.Instance.GetAcquiredFinishedGameModeLevelsAmount(c.type).ToString() + "/" + c._lvlsCount.ToString();
+        CountLvlsText[(int)c.type - (int)PLAY_MODE.practice].text = DataController.Instance.GetAcquiredFinishedGameModeLevelsAmount(c.type).ToString() + "/" + c._lvlsCount.ToString();
 
         if (DataController.Instance.GetWonAllLevelsInGameMode(c.type))
         {
-            RewardImage[(int)c.type - 4].SetActive(false);
+            RewardImage[(int)c.type - (int)PLAY_MODE.practice].SetActive(false);
         }
     }
     #endregion
@@ -100,7 +100,7 @@ public class ModeController : MonoBehaviourSingleton<ModeController> {
             DataController.Instance.SetFinishedLevelInGameMode(c._currentLevel, c.type);
 
             // Count Done lvls and display text
-            CountLvlsText[(int)c.type - 4].text = DataController.Instance.GetAcquiredFinishedGameModeLevelsAmount(c.type).ToString() + "/" + c._lvlsCount.ToString();
+            CountLvlsText[(int)c.type - (int)PLAY_MODE.practice].text = DataController.Instance.GetAcquiredFinishedGameModeLevelsAmount(c.type).ToString() + "/" + c._lvlsCount.ToString();
             // _currentLevel now points at the next level, which is the one to unlock, or equals
             // the level count when the last one was just won.
             c._currentLevel++;
@@ -112,7 +112,7 @@ public class ModeController : MonoBehaviourSingleton<ModeController> {
                     // The all-won event fires one physics step later, from a coroutine, instead of
                     // during this handler.
                     StartCoroutine(InvokeWonAllEvent(c.type));
-                    RewardImage[(int)c.type - 4].SetActive(false);
+                    RewardImage[(int)c.type - (int)PLAY_MODE.practice].SetActive(false);
                     // Child 1 of a button is the green circle; on the final level it is shown
                     // directly, because no next button exists to unlock it.
                     c.LvlsButtons[c._currentLevel - 1].transform.GetChild(1).gameObject.SetActive(true);
@@ -151,7 +151,7 @@ public class ModeController : MonoBehaviourSingleton<ModeController> {
             GameObject go = Instantiate(ButtonPrefab);
 
             // Changing some serious stuff otherwise wouldn't work propertly
-            go.transform.SetParent(ScrollPanel[(int)c.type - 4].transform);
+            go.transform.SetParent(ScrollPanel[(int)c.type - (int)PLAY_MODE.practice].transform);
             // Every button starts with the locked sprite and its child 0 mark hidden; the unlock
             // calls below change only the buttons that should be playable.
             go.GetComponent<Image>().sprite = ButtonStates[0];
@@ -173,7 +173,7 @@ public class ModeController : MonoBehaviourSingleton<ModeController> {
         // row of 3 beyond that adds 50 units plus row spacing and padding. Example: 40 levels give
         // (40 - 28) / 3 * 50 = 200 before spacing and padding; the integer division drops partial
         // rows.
-        ScrollPanel[(int)c.type - 4].GetComponent<RectTransform>().offsetMin = new Vector2(0, -(c._lvlsCount - 28) / 3 * (50) - (ScrollPanel[(int)c.type - 4].GetComponent<GridLayoutGroup>().spacing.y * c._lvlsCount / 3) - ScrollPanel[(int)c.type - 4].GetComponent<GridLayoutGroup>().padding.top - ScrollPanel[(int)c.type - 4].GetComponent<GridLayoutGroup>().padding.bottom);
+        ScrollPanel[(int)c.type - (int)PLAY_MODE.practice].GetComponent<RectTransform>().offsetMin = new Vector2(0, -(c._lvlsCount - 28) / 3 * (50) - (ScrollPanel[(int)c.type - (int)PLAY_MODE.practice].GetComponent<GridLayoutGroup>().spacing.y * c._lvlsCount / 3) - ScrollPanel[(int)c.type - (int)PLAY_MODE.practice].GetComponent<GridLayoutGroup>().padding.top - ScrollPanel[(int)c.type - (int)PLAY_MODE.practice].GetComponent<GridLayoutGroup>().padding.bottom);
 
         // unlock all buttons which was already played
         for (int i = 0; i < DataController.Instance.GetAcquiredFinishedGameModeLevelsAmount(c.type); i++) {

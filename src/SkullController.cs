@@ -23,7 +23,7 @@ public class SkullController :  MonoBehaviourSingleton<SkullController>
     [SerializeField]
     private SkullLookAtPlayer[] _SkullLookAtPlayerScripts;
     private bool _isQuick;
-    private short _speed = 10;
+    private short _speed = STARTING_SPEED;
 
     public bool IsPause
     {

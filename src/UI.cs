@@ -1351,7 +1351,7 @@ public class UI : MonoBehaviourSingleton<UI>
 
         // The loaded check runs before the wait, so an ad that is already loaded shows at once,
         // with no one-second delay.
-        while (i < 3)
+        while (i < TIME_S_AMOUNT_TO_AD_FAILED)
         {
             if (MonoBehaviourSingleton<AdManager>.Instance.IsRewardVideoLoaded() && !MonoBehaviourSingleton<AdManager>.Instance.IsRewardVideoBeingWatched())
             {
@@ -1396,7 +1396,7 @@ public class UI : MonoBehaviourSingleton<UI>
 
             // Runs right after the third wait, so the error comes about 3 seconds after the
             // loading panel opens.
-            if (i >= 3)
+            if (i >= TIME_S_AMOUNT_TO_AD_FAILED)
             {
                 if (_currentRewardType == AdRewardType.SAVEME)
                 {
